@@ -2,7 +2,8 @@
  * Draws a crosshair enlarged by recoil and a full-screen blood flash. FixedUpdate makes the
  * crosshair a centred square 10% of screen height and decays recoil by 0.03 per tick back to 1.
  * Any drop in gg_s.hp sets the flash to full and shakes the camera, and the flash then fades by
- * 0.05 per tick over 20 ticks. add_recoil raises recoil, capped at 1.5.
+ * 0.05 per tick over 20 ticks. add_recoil raises recoil, capped at 1.5. add_score keeps the
+ * running score that enemies and the boss send on each kill.
  */
 using System;
 using UnityEngine;
@@ -37,6 +38,8 @@ public class gui_s : MonoBehaviour
 	private float alpha;
 	
 	private int draw_cross;
+	
+	public int score;
 	
 	public gui_s()
 	{
@@ -103,5 +106,10 @@ public class gui_s : MonoBehaviour
 		{
 			recoil = 1.5F;
 		}
+	}
+	
+	public virtual void add_score(int value)
+	{
+		score += value;
 	}
 }
