@@ -53,7 +53,7 @@ namespace UnityEngine
 		/// <summary>Host setting: the default clip that Play() starts.</summary>
 		public AnimationClip clip { get; set; }
 
-		public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : null;
+		public AnimationState this[string name] => name != null && states.TryGetValue(name, out var s) ? s : null;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
-			if (!states.TryGetValue(animation, out var s)) return false;
+			if (animation == null || !states.TryGetValue(animation, out var s)) return false;
 			playing = s;
 			return true;
 		}
@@ -79,10 +79,10 @@ namespace UnityEngine
 
 		public void Rewind(string name)
 		{
-			if (states.TryGetValue(name, out var s)) s.time = 0;
+			if (name != null && states.TryGetValue(name, out var s)) s.time = 0;
 		}
 
-		public bool IsPlaying(string name) => playing != null && states.TryGetValue(name, out var s) && s == playing;
+		public bool IsPlaying(string name) => playing != null && name != null && states.TryGetValue(name, out var s) && s == playing;
 
 		internal void Advance()
 		{

@@ -175,7 +175,7 @@ namespace UnityEngine
 			var list = new List<FieldInfo>();
 			for (var t = type; t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && Kept(f.FieldType))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && Kept(f.FieldType))
 						list.Add(f);
 			return cache[type] = list.ToArray();
 		}
