@@ -8,7 +8,7 @@ public class Arena
 	// Layers: 8 level, 9 player and its shots, 10 enemies, 11 enemy shots.
 	public const int Level = 8, Player = 9, Enemies = 10, EnemyShots = 11;
 
-	public GameObject enemy1, enemy2, enemy3, enemy4, boss, exp, spear_exp, restore_point, restore_text;
+	public GameObject enemy1, enemy2, enemy3, enemy4, boss, exp, spear_exp, restore_point, restore_text, acidgun_bullet;
 	public GameObject gg, gg_collider, camera, camera2, weapon_box, gui, enemy_controller, grid_creator,
 		restore_point_controller, boss_time, gate, gate_trigger;
 
@@ -86,7 +86,7 @@ public class Arena
 		return a;
 	}
 
-	GameObject camera_obj_prefab, machinegun_ef, machinegun_collet, machinegun_hole, spark, acidgun_bullet, acid_particle,
+	GameObject camera_obj_prefab, machinegun_ef, machinegun_collet, machinegun_hole, spark, acid_particle,
 		acid_smoke, frozen_bullet, frozen_flash, frozen_part, fire_coll, fire_distort, bombgun_bullet, bombgun_flare,
 		bombgun_smoke, shocker_ef1, shocker_round_ef, shocker_centr, shocker_bullet, spear_distort, spear_shell,
 		blood_base, blood_exp, end_gui, grid_cell, pps_collider, enemy3_info, boss_arrived;
@@ -386,7 +386,7 @@ public class Arena
 		gg.layer = Player;
 		gg.AddComponent<Rigidbody>();
 		gg_collider = Obj("gg_collider", gg);
-		Box(gg_collider, new Vector3(1.2f, 2, 1.2f), false, Player);
+		Box(gg_collider, new Vector3(2, 2, 2), false, Player);
 		var g = gg.AddComponent<gg_s>();
 		g.walk_speed = 5;
 		g.run_speed = 9;
