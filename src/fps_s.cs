@@ -33,7 +33,7 @@ public class fps_s : MonoBehaviour
 		else
 		{
 			fps = t;
-			t = 0;
+			t = 1;
 		}
 
 		sec = curr_sec;
