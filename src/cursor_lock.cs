@@ -43,6 +43,7 @@ public class cursor_lock : MonoBehaviour
 		if (gg_s.dead == 1)
 		{
 			Cursor.lockState = CursorLockMode.None;
+			c = false;
 		}
 		else
 		{

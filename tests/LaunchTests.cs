@@ -287,8 +287,9 @@ public class LaunchTests
 		Assert.Equal("Press L to LOCK Cursor", Hint());
 
 		Cursor.lockState = CursorLockMode.Locked;
+		Engine.Step();
 		arena.gg.SendMessage("get_damage", 100);
 		Engine.Step();
-		Assert.Equal(CursorLockMode.None, Cursor.lockState);
+		Assert.Equal((CursorLockMode.None, "Press L to LOCK Cursor"), (Cursor.lockState, Hint()));
 	}
 }
