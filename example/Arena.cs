@@ -487,16 +487,19 @@ public class Arena
 		{
 			W(0, "machinegun", "rot_part1", "rot_part2", "rot_part3", "machinegun_point", "machinegun_collet_point"),
 			W(1, "acidgun", "acid_pomp_mesh1", "acid_pomp_mesh2", "acid_pomp_mesh3", "acidgun_point"),
-			W(2, "frozenizer", "frozenizer_rot", "frozenizer_rot2", "frozenizer_rot3", "frozenizer_rot4", "frozen_point"),
+			W(2, "frozenizer", "frozenizer_rot", "frozenizer_rot2", "frozenizer_rot3", "frozenizer_rot4"),
 			W(3, "firegun", "firegun_rot_part"),
 			W(4, "bombgun", "bombgun_rot1", "bombgun_rot2", "bombgun_point"),
 			W(5, "shocker", "shocker_rot"),
 			W(6, "spear", "spear_rot_part1", "spear_rot_part2", "spear_mesh"),
 		};
+		// The frozen bullet looks for hits from 2 units behind itself: its muzzle sits far enough
+		// forward that this start stays inside the player's collider at the gun's rest pose.
+		Mesh("frozen_point", meshes[2], 0, 0, 1);
 		Mesh("demon_hand", weapon_box);
 		foreach (var e in new[] { "firegun_ef1", "firegun_ef2", "firegun_flame" }) Emitter(e, meshes[3]);
 		foreach (var e in new[] { "spear_eff1", "spear_eff2" }) Emitter(e, meshes[6]);
-		Obj("weapon_light", weapon_box).AddComponent<Light>();
+		Obj("weapon_light", weapon_box).AddComponent<Light>().enabled = false; // off until a shot flashes it
 		Obj("firegun_light", meshes[3]).AddComponent<Light>().intensity = 0;
 
 		var w = weapon_box.AddComponent<weapon_anim_s>();
