@@ -434,6 +434,9 @@ public class Arena
 		var ec = enemy_controller.AddComponent<enemy_controller_s>();
 		ec.all_enemies = new[] { enemy1, enemy2, enemy3, enemy4, boss };
 		ec.enemy3_info = enemy3_info;
+		// The special enemy's counter starts at 2000 and fires when it equals this: the first comes
+		// 500 steps in, then one every 2500.
+		ec.jagg_need_rel = 2500;
 
 		// A 30 x 30 grid of 2-unit cells over the arena; the walls' cells are blocked.
 		grid_creator = Obj("grid_creator", null, -30, 0, -30);
