@@ -9,6 +9,7 @@ public class Arena
 	public const int Level = 8, Player = 9, Enemies = 10, EnemyShots = 11;
 
 	public GameObject enemy1, enemy2, enemy3, enemy4, boss, exp, spear_exp, restore_point, restore_text, acidgun_bullet;
+	public GameObject grid_cell, pps_collider, camera_obj_prefab;
 	public GameObject gg, gg_collider, camera, camera2, weapon_box, gui, enemy_controller, grid_creator,
 		restore_point_controller, boss_time, gate, gate_trigger;
 
@@ -86,10 +87,10 @@ public class Arena
 		return a;
 	}
 
-	GameObject camera_obj_prefab, machinegun_ef, machinegun_collet, machinegun_hole, spark, acid_particle,
+	GameObject machinegun_ef, machinegun_collet, machinegun_hole, spark, acid_particle,
 		acid_smoke, frozen_bullet, frozen_flash, frozen_part, fire_coll, fire_distort, bombgun_bullet, bombgun_flare,
 		bombgun_smoke, shocker_ef1, shocker_round_ef, shocker_centr, shocker_bullet, spear_distort, spear_shell,
-		blood_base, blood_exp, end_gui, grid_cell, pps_collider, enemy3_info, boss_arrived;
+		blood_base, blood_exp, end_gui, enemy3_info, boss_arrived;
 
 	void Prefabs()
 	{
@@ -274,6 +275,7 @@ public class Arena
 		restore_point = Obj("restore_point");
 		var rp = restore_point.AddComponent<restore_point_s>();
 		rp.ef = Sprite<restor_point_eff_s>("restore_point_eff");
+		rp.ef.AddComponent<render_depth_s>();
 		rp.restore_text = restore_text;
 		Engine.Prefab(restore_point);
 
@@ -283,9 +285,10 @@ public class Arena
 		enemy3_info = Sound("enemy3_info", 3);
 		boss_arrived = Sound("boss_arrived", 3);
 
-		// Grid parts: a cell tile, a merged collider and the top-down setup camera.
+		// Grid parts: a cell tile (its trigger just inside the cell, so neighbours do not touch), a
+		// merged collider and the top-down setup camera.
 		grid_cell = Obj("grid_cell");
-		Box(grid_cell, new Vector3(10, 0.2f, 10), true).center = new Vector3(5, 0, 5);
+		Box(grid_cell, new Vector3(9.8f, 0.2f, 9.8f), true).center = new Vector3(5, 0, 5);
 		grid_cell.AddComponent<cell_s>().plane = Mesh("plane", grid_cell);
 		Engine.Prefab(grid_cell);
 		pps_collider = Obj("pps_collider");
