@@ -56,23 +56,25 @@ public class ArenaTests
 	}
 
 	[Fact]
-	public void AUnitGoesStraightAtATargetInSightRepathsAtOnceWhenForcedAndStaysPutOffTheGrid()
+	public void AUnitGoesStraightAtATargetInSightStaysPutOffTheGridAndRepathsAtOnceOnTheNearestGridWhenForced()
 	{
 		var arena = Play.Quiet();
 		var grid = arena.grid_creator.GetComponent<grid_creator_s>();
+		var nearer = Object.Instantiate(arena.grid_creator, new Vector3(-28, 0, -30), Quaternion.identity).GetComponent<grid_creator_s>();
 		var seen = Play.Spawn(arena.enemy1, 10, 0.43f, -5);
 		var off = Play.Spawn(arena.enemy1, 0, 0.43f, 40);
 		Engine.Run(100);
 		Assert.InRange(seen.transform.position.x, 2, 6);
 		Assert.Equal(new Vector3(0, 0.43f, 40), off.transform.position);
 		Assert.True(Play.Reported("Incorrect position for: enemy1(Clone)"));
-		Assert.Equal((0, 0), (grid.object_x, grid.target_x));
+		Assert.Equal((0, 0, 0, 0), (grid.object_x, nearer.object_x, grid.target_x, nearer.target_x));
 		Object.Destroy(off);
 		arena.gg.transform.position = new Vector3(0, 1, 20);
 		seen.GetComponent<pps_obj_s>().force_intervals();
 		Engine.Run(2);
-		Assert.Equal(Cell(seen.transform.position.x, seen.transform.position.z), (grid.object_x, grid.object_y));
-		Assert.Equal((15, 25), (grid.target_x, grid.target_y));
+		var p = seen.transform.position;
+		Assert.Equal(((int)((p.x + 28) / 2), (int)((p.z + 30) / 2), 14, 25), (nearer.object_x, nearer.object_y, nearer.target_x, nearer.target_y));
+		Assert.Equal((0, 0), (grid.object_x, grid.target_x));
 	}
 
 	[Fact]
@@ -160,10 +162,12 @@ public class ArenaTests
 		Assert.True(arena.camera.GetComponent<Camera>().enabled && arena.camera2.GetComponent<Camera>().enabled);
 
 		grid.cell_alpha = 2;
+		Engine.Step();
+		Assert.Equal(1, grid.cell_alpha);
 		grid.size_x = 120;
 		grid.size_y = 1;
 		Engine.Step();
-		Assert.Equal((99, 1f), (grid.size_x, grid.cell_alpha));
+		Assert.Equal(99, grid.size_x);
 		Assert.Equal(99, Play.Count("grid_cell(Clone)"));
 	}
 
