@@ -205,19 +205,22 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Enemy4BulletsBurstOnDecorAndHitThePlayerForTen()
+	public void Enemy4AndBossBulletsBurstOnDecorAndHitThePlayerForTen()
 	{
 		var arena = Play.Quiet();
 		var gg = arena.gg.GetComponent<gg_s>();
-		var bullet = arena.enemy4.GetComponent<enemy4_s>().enemy4_bullet;
 		Engine.Step();
-		var toWall = Play.Spawn(bullet, 0, 1, 12);
-		var toPlayer = Play.Spawn(bullet, 6, 1, -5);
+		var toWall = Play.Spawn(arena.enemy4.GetComponent<enemy4_s>().enemy4_bullet, 0, 1, 12);
+		var toPlayer = Play.Spawn(arena.enemy4.GetComponent<enemy4_s>().enemy4_bullet, 6, 1, -5);
+		var bossToWall = Play.Spawn(arena.boss.GetComponent<boss_s>().bullet, 3, 1, 14);
 		Engine.Run(40);
-		Assert.True(toWall == null && toPlayer == null);
+		Assert.True(toWall == null && toPlayer == null && bossToWall == null);
 		Assert.Equal(90, gg.hp);
-		Assert.InRange(GameObject.Find("boss_bullet_exp(Clone)").transform.position.z, 8, 9.5f);
-		Assert.Equal(1, Play.Count("boss_bullet_exp(Clone)"));
+		var bursts = Object.FindObjectsOfType<boss_bullet_exp_s>();
+		Assert.Equal(2, bursts.Length);
+		Assert.All(bursts, b => Assert.InRange(b.transform.position.z, 8, 11));
+		Engine.Run(60);
+		Assert.Empty(Object.FindObjectsOfType<boss_bullet_exp_s>());
 	}
 
 	[Fact]
