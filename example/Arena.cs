@@ -104,22 +104,10 @@ public class Arena
 		Mesh("distort", exp_distort).AddComponent<exp_distort_s>();
 		Engine.Prefab(exp_distort);
 
-		exp = Obj("exp");
-		var e = exp.AddComponent<exp_s>();
-		e.ring1 = Mesh("ring1", exp); e.ring2 = Mesh("ring2", exp);
-		e.sphere1 = Mesh("sphere1", exp); e.sphere2 = Mesh("sphere2", exp);
-		e.light_obj = Obj("light", exp); e.light_obj.AddComponent<Light>();
-		e.piece = burned_piece; e.line_ef = exp_line; e.distort = exp_distort;
-		e.snd_exp = Sound("snd_exp", 2);
+		exp = Burst<exp_s>("exp", burned_piece, exp_line, exp_distort);
+		exp.GetComponent<exp_s>().snd_exp = Sound("snd_exp", 2);
 		Engine.Prefab(exp);
-
-		spear_exp = Obj("spear_exp");
-		var se = spear_exp.AddComponent<spear_exp_s>();
-		se.ring1 = Mesh("ring1", spear_exp); se.ring2 = Mesh("ring2", spear_exp);
-		se.sphere1 = Mesh("sphere1", spear_exp); se.sphere2 = Mesh("sphere2", spear_exp);
-		se.light_obj = Obj("light", spear_exp); se.light_obj.AddComponent<Light>();
-		se.piece = burned_piece; se.line_ef = exp_line; se.distort = exp_distort;
-		Engine.Prefab(spear_exp);
+		spear_exp = Engine.Prefab(Burst<spear_exp_s>("spear_exp", burned_piece, exp_line, exp_distort));
 
 		// Machine gun: muzzle flash, casing, hole with sparks and smoke, sparks.
 		machinegun_ef = Obj("machinegun_ef");
@@ -300,6 +288,23 @@ public class Arena
 		camera_obj_prefab = Obj("pps_camera");
 		camera_obj_prefab.AddComponent<Camera>();
 		Engine.Prefab(camera_obj_prefab);
+	}
+
+	// An explosion: two rings, two spheres and a light, and the debris, flashes and distortion it
+	// spawns.
+	static GameObject Burst<T>(string name, GameObject piece, GameObject line_ef, GameObject distort) where T : MonoBehaviour, new()
+	{
+		var g = Obj(name);
+		var s = g.AddComponent<T>();
+		var t = typeof(T);
+		foreach (var part in new[] { "ring1", "ring2", "sphere1", "sphere2" }) t.GetField(part).SetValue(s, Mesh(part, g));
+		var light = Obj("light", g);
+		light.AddComponent<Light>();
+		t.GetField("light_obj").SetValue(s, light);
+		t.GetField("piece").SetValue(s, piece);
+		t.GetField("line_ef").SetValue(s, line_ef);
+		t.GetField("distort").SetValue(s, distort);
+		return g;
 	}
 
 	// A thrown shell (bomb or spear): a trigger body that the bomb script flies and bursts.
@@ -483,7 +488,7 @@ public class Arena
 	void Weapons()
 	{
 		weapon_box = Obj("weapon_box", camera, 0.2f, -0.18f, 0.4f);
-		GameObject W(int i, string name, params string[] parts)
+		GameObject W(string name, params string[] parts)
 		{
 			var w = Mesh(name, weapon_box);
 			foreach (var p in parts) Mesh(p, w, 0, 0, 0.6f);
@@ -491,13 +496,13 @@ public class Arena
 		}
 		var meshes = new[]
 		{
-			W(0, "machinegun", "rot_part1", "rot_part2", "rot_part3", "machinegun_point", "machinegun_collet_point"),
-			W(1, "acidgun", "acid_pomp_mesh1", "acid_pomp_mesh2", "acid_pomp_mesh3", "acidgun_point"),
-			W(2, "frozenizer", "frozenizer_rot", "frozenizer_rot2", "frozenizer_rot3", "frozenizer_rot4"),
-			W(3, "firegun", "firegun_rot_part"),
-			W(4, "bombgun", "bombgun_rot1", "bombgun_rot2", "bombgun_point"),
-			W(5, "shocker", "shocker_rot"),
-			W(6, "spear", "spear_rot_part1", "spear_rot_part2", "spear_mesh"),
+			W("machinegun", "rot_part1", "rot_part2", "rot_part3", "machinegun_point", "machinegun_collet_point"),
+			W("acidgun", "acid_pomp_mesh1", "acid_pomp_mesh2", "acid_pomp_mesh3", "acidgun_point"),
+			W("frozenizer", "frozenizer_rot", "frozenizer_rot2", "frozenizer_rot3", "frozenizer_rot4"),
+			W("firegun", "firegun_rot_part"),
+			W("bombgun", "bombgun_rot1", "bombgun_rot2", "bombgun_point"),
+			W("shocker", "shocker_rot"),
+			W("spear", "spear_rot_part1", "spear_rot_part2", "spear_mesh"),
 		};
 		// The frozen bullet looks for hits from 2 units behind itself: its muzzle sits far enough
 		// forward that this start stays inside the player's collider at the gun's rest pose.

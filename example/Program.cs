@@ -49,7 +49,8 @@ public static class Program
 	}
 
 	// The scripted player. Keys 2 and 3 pick the acid gun and the bomb gun for a while, 1 the machine
-	// gun again; a restore point is visited when hp or machine gun ammo runs low.
+	// gun again; a restore point is visited when hp or machine gun ammo runs low, and the player
+	// fights on while it stands there.
 	static void Play(int f, Arena arena)
 	{
 		var gg = arena.gg.GetComponent<gg_s>();
@@ -68,10 +69,10 @@ public static class Program
 		}
 		var here = arena.gg.transform.position;
 		var point = Object.FindObjectsOfType<restore_point_s>().OrderBy(p => Vector3.Distance(p.transform.position, here)).FirstOrDefault();
-		if (point != null && (gg.hp < 60 || gg.ammo[0] < 100))
+		if (point != null && (gg.hp < 60 || gg.ammo[0] < 100) && Vector3.Distance(point.transform.position, here) > 2)
 		{
 			Turn(arena, point.transform.position);
-			Input.SetKey("w", Vector3.Distance(point.transform.position, here) > 2);
+			Input.SetKey("w", true);
 			return;
 		}
 		var enemy = GameObject.FindGameObjectsWithTag("enemy").OrderBy(e => Vector3.Distance(e.transform.position, here)).FirstOrDefault();
