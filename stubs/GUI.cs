@@ -55,9 +55,9 @@ namespace UnityEngine
 	public static class GUIUtility
 	{
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) =>
-			GUI.matrix = Matrix4x4.TRS(pivotPoint, 0, new Vector2(1, 1)) * Matrix4x4.TRS(Vector2.zero, 0, scale) * Matrix4x4.TRS(pivotPoint * -1, 0, new Vector2(1, 1)) * GUI.matrix;
+			GUI.matrix = Matrix4x4.TRS(pivotPoint, 0, new Vector2(1, 1)) * Matrix4x4.TRS(Vector2.zero, 0, scale) * Matrix4x4.TRS(new Vector2(-pivotPoint.x, -pivotPoint.y), 0, new Vector2(1, 1)) * GUI.matrix;
 
 		public static void RotateAroundPivot(float angle, Vector2 pivotPoint) =>
-			GUI.matrix = Matrix4x4.TRS(pivotPoint, 0, new Vector2(1, 1)) * Matrix4x4.TRS(Vector2.zero, angle, new Vector2(1, 1)) * Matrix4x4.TRS(pivotPoint * -1, 0, new Vector2(1, 1)) * GUI.matrix;
+			GUI.matrix = Matrix4x4.TRS(pivotPoint, 0, new Vector2(1, 1)) * Matrix4x4.TRS(Vector2.zero, angle, new Vector2(1, 1)) * Matrix4x4.TRS(new Vector2(-pivotPoint.x, -pivotPoint.y), 0, new Vector2(1, 1)) * GUI.matrix;
 	}
 }

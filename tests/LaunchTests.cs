@@ -181,11 +181,11 @@ public class LaunchTests
 		Assert.True(music.isPlaying);
 
 		PlayerPrefs.SetInt("music", 0);
-		music.SendMessage("update_settings");
+		music.gameObject.SendMessage("update_settings");
 		Engine.Run(2);
 		Assert.False(music.isPlaying);
 		PlayerPrefs.SetInt("music", 1);
-		music.SendMessage("update_settings");
+		music.gameObject.SendMessage("update_settings");
 		Assert.True(music.isPlaying);
 	}
 
