@@ -7,12 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Collider : Component
+	public abstract class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 
-		internal virtual (Vector3 min, Vector3 max) Bounds() => (transform.position, transform.position);
+		internal abstract (Vector3 min, Vector3 max) Bounds();
 	}
 
 	public class BoxCollider : Collider
