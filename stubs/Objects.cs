@@ -260,7 +260,7 @@ namespace UnityEngine
 				rotation = r;
 				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
 				localScale = new Vector3(ps.x == 0 ? s.x : s.x / ps.x, ps.y == 0 ? s.y : s.y / ps.y, ps.z == 0 ? s.z : s.z / ps.z);
-				if (value != null && value.gameObject.template != gameObject.template) Engine.MarkTemplate(gameObject, value.gameObject.template);
+				if (value != null && value.gameObject.template && !gameObject.template) Engine.MarkTemplate(gameObject);
 			}
 		}
 
@@ -322,15 +322,15 @@ namespace UnityEngine
 		/// template: not found, not run, only cloned.</summary>
 		public static GameObject Prefab(GameObject root)
 		{
-			MarkTemplate(root, true);
+			MarkTemplate(root);
 			return root;
 		}
 
-		internal static void MarkTemplate(GameObject g, bool template)
+		internal static void MarkTemplate(GameObject g)
 		{
-			g.template = template;
-			if (template) scene.Remove(g); else if (!scene.Contains(g)) scene.Add(g);
-			foreach (var child in g.transform.children) MarkTemplate(child.gameObject, template);
+			g.template = true;
+			scene.Remove(g);
+			foreach (var child in g.transform.children) MarkTemplate(child.gameObject);
 		}
 
 		/// <summary>Empties the scene and puts time, input, settings, screen and physics back to a new
