@@ -467,7 +467,7 @@ public class Arena
 		restore_point_controller = Obj("restore_point_controller");
 		var rpc = restore_point_controller.AddComponent<restore_point_controller_s>();
 		rpc.restore_point = restore_point;
-		rpc.create_interval = 300;
+		rpc.create_interval = 2200;
 
 		boss_time = Obj("boss_time");
 		boss_time.AddComponent<boss_time_s>().boss_arrived = boss_arrived;

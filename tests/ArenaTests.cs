@@ -288,24 +288,37 @@ public class ArenaTests
 	}
 
 	[Fact]
-	public void TheControllerPlacesRestorePointsOnFreeCellsOnlyWhileThePlayerLives()
+	public void TheControllerPlacesOneRestorePointAtATimeOnFreeCellsOnlyWhileThePlayerLives()
 	{
 		var arena = Play.Quiet();
 		var grid = arena.grid_creator.GetComponent<grid_creator_s>();
+		int interval = arena.restore_point_controller.GetComponent<restore_point_controller_s>().create_interval;
 		arena.restore_point_controller.SetActive(true);
-		Engine.Run(300);
+		Engine.Run(interval);
 		Assert.Equal(0, Play.Count("restore_point(Clone)"));
 		Engine.Step();
-		var point = GameObject.Find("restore_point(Clone)").transform.position;
-		Assert.Equal(0.1f, point.y, 3);
-		var c = Cell(point.x, point.z);
-		Assert.Equal(new Vector2(point.x, point.z), new Vector2(c.i * 2 - 29, c.j * 2 - 29));
+		var point = GameObject.Find("restore_point(Clone)");
+		var at = point.transform.position;
+		Assert.Equal(0.1f, at.y, 3);
+		var c = Cell(at.x, at.z);
+		Assert.Equal(new Vector2(at.x, at.z), new Vector2(c.i * 2 - 29, c.j * 2 - 29));
 		Assert.Equal(0, grid.grid_array[c.i, c.j]);
-		Engine.Run(301);
-		Assert.Equal(2, Play.Count("restore_point(Clone)"));
+		// The player stands at the point: the text is drawn on every step until the point sinks.
+		arena.gg.transform.position = new Vector3(at.x, 1, at.z);
+		Engine.Run(4);
+		int steps = 4;
+		while (point != null)
+		{
+			Assert.Contains(Engine.Draws, d => d.script is restore_text_s && d.text == "Restoring...");
+			Assert.Equal(1, Play.Count("restore_point(Clone)"));
+			Engine.Step();
+			steps++;
+		}
+		Assert.InRange(steps, 2100, interval);
+		Assert.Equal(0, Play.Count("restore_point(Clone)"));
 		arena.gg.GetComponent<gg_s>().dead = 1;
-		Engine.Run(700);
-		Assert.Equal(2, Play.Count("restore_point(Clone)"));
+		Engine.Run(interval);
+		Assert.Equal(0, Play.Count("restore_point(Clone)"));
 	}
 
 	[Fact]
