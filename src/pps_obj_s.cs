@@ -271,8 +271,9 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                         // For a corner cut, a ray of length cell_size × forward_numb is cast
                         // toward the waypoint forward_numb steps ahead. If nothing blocks it,
                         // those waypoints are skipped, and f_p becomes 1 so this happens at most
-                        // once per path refresh.
-                        if (this.f_p == 0)
+                        // once per path refresh. The cut is taken only when that waypoint lies on
+                        // the current path, so a short path is never cut past its end.
+                        if ((this.f_p == 0) && (this.curr_element + this.forward_numb < this.count))
                         {
                             this.diag_ray = this.my_ray2(this.transform.position, new UnityEngine.Vector3(((UnityEngine.Vector2[]) (curr_arr))[this.curr_element + this.forward_numb].x, (float) 0, ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element + this.forward_numb].y) - this.transform.position, this.cell_size * this.forward_numb);
                             if (this.diag_ray.collider == null)

@@ -56,6 +56,17 @@ public class ArenaTests
 	}
 
 	[Fact]
+	public void AUnitOnAPathShorterThanTheCornerCutKeepsToItAndReachesThePlayer()
+	{
+		var arena = Play.Quiet();
+		// The gate trigger stops the unit's ray to the player, so it walks a grid path of 3 points.
+		arena.gg.transform.position = new Vector3(20, 1, 22);
+		var enemy = Play.Spawn(arena.enemy1, 16.2f, 0.43f, 22.3f);
+		Engine.Run(100);
+		Assert.InRange(Vector3.Distance(enemy.transform.position, arena.gg_collider.transform.position), 0, 2);
+	}
+
+	[Fact]
 	public void AUnitGoesStraightAtATargetInSightStaysPutOffTheGridAndRepathsAtOnceOnTheNearestGridWhenForced()
 	{
 		var arena = Play.Quiet();
