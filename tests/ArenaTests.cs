@@ -320,7 +320,7 @@ public class ArenaTests
 		int steps = 4;
 		while (point != null)
 		{
-			Assert.Contains(Engine.Draws, d => d.script is restore_text_s && d.text == "Restoring...");
+			Assert.Equal("Restoring...", Play.RestoreText()?.text);
 			Assert.Equal(1, Play.Count("restore_point(Clone)"));
 			Engine.Step();
 			steps++;

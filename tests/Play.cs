@@ -20,5 +20,7 @@ static class Play
 
 	public static int Count(string name) => GameObject.FindObjectsOfType<Transform>().Count(t => t.name == name);
 
+	public static GUIDraw RestoreText() => Engine.Draws.FirstOrDefault(d => d.script is restore_text_s && d.text != null);
+
 	public static bool Reported(string text) => Engine.Log.Any(l => l.Contains(text));
 }

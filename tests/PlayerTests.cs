@@ -278,8 +278,6 @@ public class PlayerTests
 		Assert.Equal(new[] { "ico_back", "bombgun_scale14", "ico_frame", "bombgun" }, icon);
 	}
 
-	static GUIDraw RestoreText() => Engine.Draws.FirstOrDefault(d => d.script is restore_text_s && d.text != null);
-
 	[Fact]
 	public void TheRestoreTextShowsAtARestorePointAndFadesOnceThePlayerLeaves()
 	{
@@ -287,13 +285,13 @@ public class PlayerTests
 		Play.Spawn(arena.restore_point, 0, 0.1f, -5);
 		Engine.Run(4);
 		Assert.Equal(1, Play.Count("restore_text(Clone)"));
-		Assert.Equal("Restoring...", RestoreText()?.text);
+		Assert.Equal("Restoring...", Play.RestoreText()?.text);
 		arena.gg.transform.position = new Vector3(0, 1, 5);
 		Engine.Run(2);
-		Assert.InRange(RestoreText().color.a, 0.9f, 0.99f);
+		Assert.InRange(Play.RestoreText().color.a, 0.9f, 0.99f);
 		Engine.Run(30);
 		Assert.Equal(0, Play.Count("restore_text(Clone)"));
-		Assert.Null(RestoreText());
+		Assert.Null(Play.RestoreText());
 	}
 
 	[Fact]
