@@ -9,6 +9,7 @@
  * z_load_from_string restores layout and style from save_string on the first Update.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -559,35 +560,35 @@ public class boss_time_s : MonoBehaviour
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			save_string = string.Empty;
-			save_string = (save_string + (base_size.x.ToString() + '*'));
-			save_string = (save_string + (base_size.y.ToString() + '*'));
-			save_string = (save_string + (offset.x.ToString() + '*'));
-			save_string = (save_string + (offset.y.ToString() + '*'));
+			save_string = (save_string + (base_size.x.ToString(CultureInfo.InvariantCulture) + '*'));
+			save_string = (save_string + (base_size.y.ToString(CultureInfo.InvariantCulture) + '*'));
+			save_string = (save_string + (offset.x.ToString(CultureInfo.InvariantCulture) + '*'));
+			save_string = (save_string + (offset.y.ToString(CultureInfo.InvariantCulture) + '*'));
 			// Enum and bool values are written by ToString, giving member names and "True" or
 			// "False", the forms z_load_from_string compares against.
 			save_string = (save_string + (screen_side + "*"));
-			save_string = (save_string + (color_text.r + "*"));
-			save_string = (save_string + (color_text.g + "*"));
-			save_string = (save_string + (color_text.b + "*"));
-			save_string = (save_string + (color_text.a + "*"));
+			save_string = (save_string + (color_text.r.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_text.g.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_text.b.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_text.a.ToString(CultureInfo.InvariantCulture) + "*"));
 			save_string = (save_string + (size_text + "*"));
 			save_string = (save_string + (text_alignment + "*"));
-			save_string = (save_string + (text_offset.x + "*"));
-			save_string = (save_string + (text_offset.y + "*"));
-			save_string = (save_string + (color_shadow_text.r + "*"));
-			save_string = (save_string + (color_shadow_text.g + "*"));
-			save_string = (save_string + (color_shadow_text.b + "*"));
-			save_string = (save_string + (color_shadow_text.a + "*"));
+			save_string = (save_string + (text_offset.x.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (text_offset.y.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_shadow_text.r.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_shadow_text.g.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_shadow_text.b.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (color_shadow_text.a.ToString(CultureInfo.InvariantCulture) + "*"));
 			save_string = (save_string + (rotate_effect + "*"));
 			save_string = (save_string + (scale_effect + "*"));
 			save_string = (save_string + (alpha_effect + "*"));
 			save_string = (save_string + (move_effect + "*"));
 			save_string = (save_string + (twitching_effect + "*"));
 			save_string = (save_string + (start_by_offset + "*"));
-			save_string = (save_string + (mask_size.x + "*"));
-			save_string = (save_string + (mask_size.y + "*"));
-			save_string = (save_string + (shadow_offset.x + "*"));
-			save_string = (save_string + (shadow_offset.y + "*"));
+			save_string = (save_string + (mask_size.x.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (mask_size.y.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (shadow_offset.x.ToString(CultureInfo.InvariantCulture) + "*"));
+			save_string = (save_string + (shadow_offset.y.ToString(CultureInfo.InvariantCulture) + "*"));
 			// The styles are refreshed every frame here so inspector changes show at once;
 			// z_load_from_string does the same setup once.
 			font_base.font = font;
@@ -778,10 +779,10 @@ public class boss_time_s : MonoBehaviour
 		}
 
 		// Sizes are rounded up to whole units.
-		base_size.x = Mathf.Ceil(float.Parse(loaded_string[0]));
-		base_size.y = Mathf.Ceil(float.Parse(loaded_string[1]));
-		offset.x = float.Parse(loaded_string[2]);
-		offset.y = float.Parse(loaded_string[3]);
+		base_size.x = Mathf.Ceil(float.Parse(loaded_string[0], CultureInfo.InvariantCulture));
+		base_size.y = Mathf.Ceil(float.Parse(loaded_string[1], CultureInfo.InvariantCulture));
+		offset.x = float.Parse(loaded_string[2], CultureInfo.InvariantCulture);
+		offset.y = float.Parse(loaded_string[3], CultureInfo.InvariantCulture);
 		// An anchor name that matches none of these leaves screen_side unchanged.
 		if (loaded_string[4] == "MiddleCenter")
 		{
@@ -828,12 +829,12 @@ public class boss_time_s : MonoBehaviour
 			screen_side = TextAnchor.UpperRight;
 		}
 
-		color_text.r = float.Parse(loaded_string[5]);
-		color_text.g = float.Parse(loaded_string[6]);
-		color_text.b = float.Parse(loaded_string[7]);
-		color_text.a = float.Parse(loaded_string[8]);
+		color_text.r = float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
+		color_text.g = float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
+		color_text.b = float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
+		color_text.a = float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
 		// Parsed as a float and truncated, so "25.7" gives 25.
-		size_text = ((int) float.Parse(loaded_string[9]));
+		size_text = ((int) float.Parse(loaded_string[9], CultureInfo.InvariantCulture));
 		if (loaded_string[10] == "MiddleCenter")
 		{
 			text_alignment = TextAnchor.MiddleCenter;
@@ -879,12 +880,12 @@ public class boss_time_s : MonoBehaviour
 			text_alignment = TextAnchor.UpperRight;
 		}
 
-		text_offset.x = float.Parse(loaded_string[11]);
-		text_offset.y = float.Parse(loaded_string[12]);
-		color_shadow_text.r = float.Parse(loaded_string[13]);
-		color_shadow_text.g = float.Parse(loaded_string[14]);
-		color_shadow_text.b = float.Parse(loaded_string[15]);
-		color_shadow_text.a = float.Parse(loaded_string[16]);
+		text_offset.x = float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
+		text_offset.y = float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
+		color_shadow_text.r = float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
+		color_shadow_text.g = float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
+		color_shadow_text.b = float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
+		color_shadow_text.a = float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
 		// All flags are cleared first; only the exact text "True" turns one back on.
 		rotate_effect = false;
 		scale_effect = false;
@@ -933,10 +934,10 @@ public class boss_time_s : MonoBehaviour
 			}
 		}
 
-		mask_size.x = float.Parse(loaded_string[23]);
-		mask_size.y = float.Parse(loaded_string[24]);
-		shadow_offset.x = float.Parse(loaded_string[25]);
-		shadow_offset.y = float.Parse(loaded_string[26]);
+		mask_size.x = float.Parse(loaded_string[23], CultureInfo.InvariantCulture);
+		mask_size.y = float.Parse(loaded_string[24], CultureInfo.InvariantCulture);
+		shadow_offset.x = float.Parse(loaded_string[25], CultureInfo.InvariantCulture);
+		shadow_offset.y = float.Parse(loaded_string[26], CultureInfo.InvariantCulture);
 		// Matching the anchor here stops z_button_process from treating it as changed and wiping
 		// the loaded offset.
 		pre_screen_side = screen_side;

@@ -7,6 +7,7 @@
  * animations, or Update does while time is stopped, and OnGUI draws only once draw reaches 2.
  * press is the hook called on a click.
  */
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -316,26 +317,26 @@ public class button_s : MonoBehaviour
 				// In the editor, save_string is rebuilt every frame from live values; the field
 				// order must match the indices load_from_string reads.
 				save_string=string.Empty;
-				save_string+=base_width+"*";
-				save_string+=base_height+"*";
-				save_string+=offset.x+"*";
-				save_string+=offset.y+"*";
+				save_string+=base_width.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=base_height.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=offset.x.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=offset.y.ToString(CultureInfo.InvariantCulture)+"*";
 				// The anchor is written as its enum name, which load_from_string compares as text.
 				save_string+=screen_side+"*";
 				
-				save_string+=font.normal.textColor.r+"*";
-				save_string+=font.normal.textColor.g+"*";
-				save_string+=font.normal.textColor.b+"*";
-				save_string+=font.normal.textColor.a+"*";
+				save_string+=font.normal.textColor.r.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font.normal.textColor.g.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font.normal.textColor.b.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font.normal.textColor.a.ToString(CultureInfo.InvariantCulture)+"*";
 				save_string+=font.fontSize+"*";			
 				save_string+=font.alignment+"*";
-				save_string+=font.contentOffset.x+"*";
-				save_string+=font.contentOffset.y+"*";
+				save_string+=font.contentOffset.x.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font.contentOffset.y.ToString(CultureInfo.InvariantCulture)+"*";
 				//shadow
-				save_string+=font_shadow.normal.textColor.r+"*";
-				save_string+=font_shadow.normal.textColor.g+"*";
-				save_string+=font_shadow.normal.textColor.b+"*";
-				save_string+=font_shadow.normal.textColor.a+"*";
+				save_string+=font_shadow.normal.textColor.r.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font_shadow.normal.textColor.g.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font_shadow.normal.textColor.b.ToString(CultureInfo.InvariantCulture)+"*";
+				save_string+=font_shadow.normal.textColor.a.ToString(CultureInfo.InvariantCulture)+"*";
 			
 			// Booleans are written as True or False, and on load only the exact text True switches
 			// an effect on.
@@ -412,10 +413,10 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 			}
 		}
 		// Sizes are rounded up to whole units, while offsets keep their fractions.
-		base_width=Mathf.Ceil(float.Parse(loaded_string[0]));
-		base_height=Mathf.Ceil(float.Parse(loaded_string[1]));
-		offset.x=float.Parse(loaded_string[2]);
-		offset.y=float.Parse(loaded_string[3]);
+		base_width=Mathf.Ceil(float.Parse(loaded_string[0], CultureInfo.InvariantCulture));
+		base_height=Mathf.Ceil(float.Parse(loaded_string[1], CultureInfo.InvariantCulture));
+		offset.x=float.Parse(loaded_string[2], CultureInfo.InvariantCulture);
+		offset.y=float.Parse(loaded_string[3], CultureInfo.InvariantCulture);
 		
 		// A name that matches none of these leaves screen_side unchanged.
 		if (loaded_string[4]=="MiddleCenter") screen_side=TextAnchor.MiddleCenter;
@@ -429,28 +430,28 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		if (loaded_string[4]=="UpperRight") screen_side=TextAnchor.UpperRight;
 		// textColor returns a Color struct, so each channel is copied out, changed and assigned
 		// back.
-		float r=float.Parse(loaded_string[5]);
+		float r=float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
 		var font_normal_txcolor=font.normal.textColor;
 		font_normal_txcolor.r=r;
 		font.normal.textColor = font_normal_txcolor;
 		
-		float g=float.Parse(loaded_string[6]);
+		float g=float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
 		var font_normal_txcolor2=font.normal.textColor;
 		font_normal_txcolor2.g=g;
 		font.normal.textColor = font_normal_txcolor2;
 		
-		float b=float.Parse(loaded_string[7]);
+		float b=float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
 		var font_normal_txcolor3=font.normal.textColor;
 		font_normal_txcolor3.b=b;
 		font.normal.textColor = font_normal_txcolor3;
 		
-		float a=float.Parse(loaded_string[8]);
+		float a=float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
 		var font_normal_txcolor4=font.normal.textColor;
 		font_normal_txcolor4.a=a;
 		font.normal.textColor = font_normal_txcolor4;
 		 
 		// fontSize is parsed as a float and then truncated to an int.
-		font.fontSize=(int)float.Parse(loaded_string[9]);
+		font.fontSize=(int)float.Parse(loaded_string[9], CultureInfo.InvariantCulture);
 		
 		if (loaded_string[10]=="MiddleCenter") font.alignment=TextAnchor.MiddleCenter;
 		if (loaded_string[10]=="MiddleLeft") font.alignment=TextAnchor.MiddleLeft;
@@ -463,32 +464,32 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		if (loaded_string[10]=="UpperLeft") font.alignment=TextAnchor.UpperLeft;
 		if (loaded_string[10]=="UpperRight") font.alignment=TextAnchor.UpperRight;
 		
-		float x=float.Parse(loaded_string[11]);
+		float x=float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
 		var font_offset=font.contentOffset;
 		font_offset.x=x;
 		font.contentOffset=font_offset;
 		
-		float y=float.Parse(loaded_string[12]);
+		float y=float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
 		var font_offset2=font.contentOffset;
 		font_offset2.y=y;
 		font.contentOffset=font_offset2;
 		//shadow
-		float sr=float.Parse(loaded_string[13]);
+		float sr=float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
 		var shadow_normal_txcolor=font_shadow.normal.textColor;
 		shadow_normal_txcolor.r=sr;
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		float sg=float.Parse(loaded_string[14]);
+		float sg=float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
 		var shadow_normal_txcolor2=font_shadow.normal.textColor;
 		shadow_normal_txcolor2.g=sg;
 		font_shadow.normal.textColor = shadow_normal_txcolor2;
 		
-		float sb=float.Parse(loaded_string[15]);
+		float sb=float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
 		var shadow_normal_txcolor3=font_shadow.normal.textColor;
 		shadow_normal_txcolor3.b=sb;
 		font_shadow.normal.textColor = shadow_normal_txcolor3;
 		
-		float sa=float.Parse(loaded_string[16]);
+		float sa=float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
 		var shadow_normal_txcolor4=font_shadow.normal.textColor;
 		shadow_normal_txcolor4.a=sa;
 		font_shadow.normal.textColor = shadow_normal_txcolor4;

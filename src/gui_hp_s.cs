@@ -8,6 +8,7 @@
  * fade and slide toward rest. OnGUI draws only once draw has reached 2 and while gg_s.dead is 0.
  */
 using System;
+using System.Globalization;
 using Boo.Lang.Runtime;
 using Boo.Lang.Runtime.DynamicDispatching;
 using UnityEngine;
@@ -522,33 +523,33 @@ public class gui_hp_s : MonoBehaviour
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			save_string = string.Empty;
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.x.ToString(), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.y.ToString(), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.x.ToString(), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.y.ToString(), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.x.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.y.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.x.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.y.ToString(CultureInfo.InvariantCulture), "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(screen_side, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.r, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.g, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.b, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.a, "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.r.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.g.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.b.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.a.ToString(CultureInfo.InvariantCulture), "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(size_text, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_alignment, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.x, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.y, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.r, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.g, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.b, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.a, "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.x.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.y.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.r.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.g.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.b.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.a.ToString(CultureInfo.InvariantCulture), "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(rotate_effect, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(scale_effect, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(alpha_effect, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(move_effect, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(twitching_effect, "*"));
 			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(start_by_offset, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.x, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.y, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.x, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.y, "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.x.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.y.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.x.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.y.ToString(CultureInfo.InvariantCulture), "*"));
 			font_base.font = font;
 			font_base.alignment = text_alignment;
 			font_base.normal.textColor = color_text;

@@ -8,6 +8,7 @@
      * fields x, y, width, height, first_offset, alpha and the angle and scale values carry state
      * from those methods into OnGUI.
      */
+    using System.Globalization;
     using UnityEngine;
 
 [System.Serializable]
@@ -519,24 +520,24 @@ public class restore_text_s : MonoBehaviour
             // followed by '*', in the exact order that z_load_from_string reads them, so the
             // inspector value can be copied and stored.
             save_string = string.Empty;
-            save_string += base_size.x + "*";
-            save_string += base_size.y + "*";
-            save_string += offset.x + "*";
-            save_string += offset.y + "*";
+            save_string += base_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += base_size.y.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += offset.y.ToString(CultureInfo.InvariantCulture) + "*";
             save_string += screen_side + "*";
-            save_string += color_text.r + "*";
-            save_string += color_text.g + "*";
-            save_string += color_text.b + "*";
-            save_string += color_text.a + "*";
+            save_string += color_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_text.a.ToString(CultureInfo.InvariantCulture) + "*";
             save_string += size_text + "*";
             save_string += text_alignment + "*";
-            save_string += text_offset.x + "*";
-            save_string += text_offset.y + "*";
+            save_string += text_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += text_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 
-            save_string += color_shadow_text.r + "*";
-            save_string += color_shadow_text.g + "*";
-            save_string += color_shadow_text.b + "*";
-            save_string += color_shadow_text.a + "*";
+            save_string += color_shadow_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_shadow_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_shadow_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += color_shadow_text.a.ToString(CultureInfo.InvariantCulture) + "*";
 
             save_string += rotate_effect + "*";
             save_string += scale_effect + "*";
@@ -545,11 +546,11 @@ public class restore_text_s : MonoBehaviour
             save_string += twitching_effect + "*";
             save_string += start_by_offset + "*";
 
-            save_string += mask_size.x + "*";
-            save_string += mask_size.y + "*";
+            save_string += mask_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += mask_size.y.ToString(CultureInfo.InvariantCulture) + "*";
 
-            save_string += shadow_offset.x + "*";
-            save_string += shadow_offset.y + "*";
+            save_string += shadow_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+            save_string += shadow_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 
             // The styles are refreshed from the editor fields every frame so that inspector
             // changes show live.
@@ -743,10 +744,10 @@ public class restore_text_s : MonoBehaviour
         //раздел расшифровки
 
 
-        base_size.x = Mathf.Ceil(float.Parse(loaded_string[0]));
-        base_size.y = Mathf.Ceil(float.Parse(loaded_string[1]));
-        offset.x = float.Parse(loaded_string[2]);
-        offset.y = float.Parse(loaded_string[3]);
+        base_size.x = Mathf.Ceil(float.Parse(loaded_string[0], CultureInfo.InvariantCulture));
+        base_size.y = Mathf.Ceil(float.Parse(loaded_string[1], CultureInfo.InvariantCulture));
+        offset.x = float.Parse(loaded_string[2], CultureInfo.InvariantCulture);
+        offset.y = float.Parse(loaded_string[3], CultureInfo.InvariantCulture);
         // The anchor is matched against the enum names as ToString writes them; an unknown name
         // leaves screen_side unchanged.
         if (loaded_string[4] == "MiddleCenter")
@@ -786,12 +787,12 @@ public class restore_text_s : MonoBehaviour
             screen_side = TextAnchor.UpperRight;
         }
 
-        color_text.r = float.Parse(loaded_string[5]);
-        color_text.g = float.Parse(loaded_string[6]);
-        color_text.b = float.Parse(loaded_string[7]);
-        color_text.a = float.Parse(loaded_string[8]);
+        color_text.r = float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
+        color_text.g = float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
+        color_text.b = float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
+        color_text.a = float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
         // The size is parsed as a float and truncated to an int.
-        size_text = (int)float.Parse(loaded_string[9]);
+        size_text = (int)float.Parse(loaded_string[9], CultureInfo.InvariantCulture);
 
         if (loaded_string[10] == "MiddleCenter")
         {
@@ -831,13 +832,13 @@ public class restore_text_s : MonoBehaviour
         }
 
 
-        text_offset.x = float.Parse(loaded_string[11]);
-        text_offset.y = float.Parse(loaded_string[12]);
+        text_offset.x = float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
+        text_offset.y = float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
 
-        color_shadow_text.r = float.Parse(loaded_string[13]);
-        color_shadow_text.g = float.Parse(loaded_string[14]);
-        color_shadow_text.b = float.Parse(loaded_string[15]);
-        color_shadow_text.a = float.Parse(loaded_string[16]);
+        color_shadow_text.r = float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
+        color_shadow_text.g = float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
+        color_shadow_text.b = float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
+        color_shadow_text.a = float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
 
 
         // All flags are cleared, then each is set only by the exact text "True", which is what
@@ -868,11 +869,11 @@ public class restore_text_s : MonoBehaviour
 
         }
 
-        mask_size.x = float.Parse(loaded_string[23]);
-        mask_size.y = float.Parse(loaded_string[24]);
+        mask_size.x = float.Parse(loaded_string[23], CultureInfo.InvariantCulture);
+        mask_size.y = float.Parse(loaded_string[24], CultureInfo.InvariantCulture);
 
-        shadow_offset.x = float.Parse(loaded_string[25]);
-        shadow_offset.y = float.Parse(loaded_string[26]);
+        shadow_offset.x = float.Parse(loaded_string[25], CultureInfo.InvariantCulture);
+        shadow_offset.y = float.Parse(loaded_string[26], CultureInfo.InvariantCulture);
        
 
         // pre_screen_side is synced to the loaded anchor so that the reset in z_button_process

@@ -165,6 +165,14 @@ public class LaunchTests
 		Input.mousePosition = new Vector3(300, 500 - 76.8f, 0);
 		Engine.Run(2);
 		Assert.True(Play.Reported("Edit not allowed!"));
+
+		// Whatever the machine's culture, the layout is read and written with a decimal point.
+		Engine.Reset();
+		Application.platform = RuntimePlatform.WindowsEditor;
+		var half = Layout.Replace("LowerRight*1*", "LowerRight*0.5*");
+		Play.InGerman(() => { copy = Button("half", half); Engine.Run(3); });
+		Assert.Equal(0.5f, Engine.Draws.Last(d => d.script == copy && d.text != null).style.normal.textColor.r);
+		Assert.Equal(half, copy.save_string);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -23,4 +24,13 @@ static class Play
 	public static GUIDraw RestoreText() => Engine.Draws.FirstOrDefault(d => d.script is restore_text_s && d.text != null);
 
 	public static bool Reported(string text) => Engine.Log.Any(l => l.Contains(text));
+
+	// Runs steps on a machine whose culture writes a decimal comma.
+	public static void InGerman(System.Action steps)
+	{
+		var was = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { steps(); }
+		finally { CultureInfo.CurrentCulture = was; }
+	}
 }

@@ -258,6 +258,11 @@ public class PlayerTests
 		Assert.Equal(0.9f, label.matrix.m00, 4);
 		Assert.Equal((30, TextAnchor.MiddleLeft, new Color(1, 0, 0, 1)), (label.style.fontSize, label.style.alignment, label.style.normal.textColor));
 		Assert.Equal(new Vector2(7, 3), Hp()[0].style.contentOffset);
+		// The editor writes the layout with a decimal point whatever the machine's culture.
+		Application.platform = RuntimePlatform.WindowsEditor;
+		hp.color_text.g = 0.5f;
+		Play.InGerman(Engine.Step);
+		Assert.StartsWith("200*50*20*-70*LowerLeft*1*0.5*0*1*", hp.save_string);
 	}
 
 	[Fact]
@@ -292,7 +297,18 @@ public class PlayerTests
 		Engine.Run(30);
 		Assert.Equal(0, Play.Count("restore_text(Clone)"));
 		Assert.Null(Play.RestoreText());
+
+		// A saved layout is read and written with a decimal point whatever the machine's culture.
+		arena.restore_text.GetComponent<restore_text_s>().save_string = HalfRedShadow;
+		Application.platform = RuntimePlatform.OSXEditor;
+		arena.gg.transform.position = new Vector3(0, 1, -5);
+		Play.InGerman(() => Engine.Run(4));
+		Assert.Equal(0.5f, Play.RestoreText().style.normal.textColor.r);
+		Assert.Equal(HalfRedShadow, GameObject.Find("restore_text(Clone)").GetComponent<restore_text_s>().save_string);
 	}
+
+	// A text layout whose shadow is half red.
+	const string HalfRedShadow = "300*100*0*-120*LowerCenter*1*1*1*1*25*MiddleCenter*0*0*0.5*0*0*1*False*False*False*False*False*False*1*1*2*2*";
 
 	[Fact]
 	public void TheRestoreTextGoesWhenTheLastRestorePointIsGone()
@@ -327,5 +343,13 @@ public class PlayerTests
 		Engine.Step();
 		Assert.Equal("Boss Time: 100", BossTime());
 		Assert.False(Play.Reported("Error"));
+
+		// Its saved layout, too, is read and written with a decimal point in any culture.
+		var timer = Play.Quiet().boss_time.GetComponent<boss_time_s>();
+		timer.save_string = HalfRedShadow;
+		Application.platform = RuntimePlatform.WindowsEditor;
+		Play.InGerman(() => Engine.Run(3));
+		Assert.Equal(0.5f, Engine.Draws.First(d => d.script == timer && d.text != null).style.normal.textColor.r);
+		Assert.Equal(HalfRedShadow, timer.save_string);
 	}
 }
