@@ -299,13 +299,13 @@ public class button_s : MonoBehaviour
 			textline+=text[cycle]+"\n";
 			}
 			
-			// The first Update loads the saved layout over init's defaults; effects that are off
-			// are set to their final state so they never animate.
+			// The first Update loads the saved layout, if any, over init's defaults; effects that
+			// are off are set to their final state so they never animate.
 			if (one_load==0)
 			{
 			one_load=1;
 			
-			load_from_string(save_string);
+			if (save_string!=string.Empty) load_from_string(save_string);
 			
 			if (!rotate_effect) angle_eff=0;
 			if (!scale_effect) scale_eff=1;

@@ -90,6 +90,13 @@ public class LaunchTests
 		Input.SetMouseButton(0, true);
 		Engine.Step();
 		Assert.Equal("press play", Engine.Log.Single());
+
+		// A button added with no saved layout yet keeps its defaults and plays none of its intro.
+		Engine.Reset();
+		button = Button("new", "");
+		Engine.Run(3);
+		Assert.Equal(Matrix4x4.identity, Image(button).matrix);
+		Assert.Empty(Engine.Log);
 	}
 
 	[Fact]
