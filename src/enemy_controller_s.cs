@@ -102,9 +102,9 @@ public class enemy_controller_s : MonoBehaviour
 		{
 			this.jagg_rel++;
 		}
-		// Fires only when the counter lands exactly on jagg_need_rel, then restarts from 0; the
-		// position reuses the point last picked by a regular spawn or a boss.
-		if (this.jagg_rel == this.jagg_need_rel)
+		// Fires once the counter reaches jagg_need_rel, then restarts from 0; the position reuses
+		// the point last picked by a regular spawn or a boss.
+		if (this.jagg_rel >= this.jagg_need_rel)
 		{
 			this.jagg_rel = 0;
 			UnityEngine.Object.Instantiate(this.all_enemies[2], new Vector3(this.create_x, 1.5f, this.create_z), this.create_points[this.random_point].transform.rotation);

@@ -57,6 +57,13 @@ public class EnemyTests
 			Assert.Equal(step == 500, name == "enemy3(Clone)");
 		}
 		Assert.Equal(1, Play.Count("enemy3_info(Clone)"));
+
+		// At the class's own jagg_need_rel of 500, below the counter's start of 2000, the special
+		// enemy comes at once and then every 500 steps.
+		arena = Play.Quiet();
+		arena.enemy_controller.SetActive(true);
+		arena.enemy_controller.GetComponent<enemy_controller_s>().jagg_need_rel = 500;
+		Assert.Equal(new[] { 1, 501 }, Spawned(600).Where(s => s.name == "enemy3(Clone)").Select(s => s.step));
 	}
 
 	[Fact]
