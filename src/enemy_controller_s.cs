@@ -76,7 +76,7 @@ public class enemy_controller_s : MonoBehaviour
 			{
 				// Gives an index from 0 to Length-1: with 4 points, a value of 0.6 gives ceil(2.4)
 				// - 1 = 2.
-				this.random_point = (int)(Mathf.Ceil(UnityEngine.Random.value * this.create_points.Length) - 1f);
+				this.random_point = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value * this.create_points.Length) - 1f, 0f);
 				this.create_x = this.create_points[this.random_point].transform.position.x;
 				this.create_z = this.create_points[this.random_point].transform.position.z;
 				// 5% of spawns use all_enemies[3]; the rest split evenly between [0] and [1], each
@@ -114,7 +114,7 @@ public class enemy_controller_s : MonoBehaviour
 
 	public virtual void create_boss()
 	{
-		this.random_point = (int)(Mathf.Ceil(UnityEngine.Random.value * this.create_points.Length) - 1f);
+		this.random_point = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value * this.create_points.Length) - 1f, 0f);
 		this.create_x = this.create_points[this.random_point].transform.position.x;
 		this.create_z = this.create_points[this.random_point].transform.position.z;
 		GameObject gameObject = UnityEngine.Object.Instantiate(this.all_enemies[4], new Vector3(this.create_x, 1.65f, this.create_z), this.create_points[this.random_point].transform.rotation) as GameObject;

@@ -589,7 +589,7 @@ public class grid_creator_s : MonoBehaviour
 		int randomizer;
 		// Random.value lies between 0 and 1. With 10 free cells and a value of 0.55, ceil(5.5 - 1)
 		// picks index 5.
-		randomizer = (int)Mathf.Ceil(UnityEngine.Random.value*free_cell_count-1);
+		randomizer = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value*free_cell_count-1), 0);
 		// Returns the world x and z of that cell's centre, the same form as the points from
 		// get_path.
 		free_cell_rand_coord = new Vector2(transform.position.x + free_cell_array[randomizer].x*cell_size + cell_centr,transform.position.z + free_cell_array[randomizer].y*cell_size + cell_centr);

@@ -184,6 +184,7 @@ namespace UnityEngine
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float Max(float a, float b) => Math.Max(a, b);
 		internal static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
 	}
 
