@@ -226,7 +226,7 @@ public class grid_creator_s : MonoBehaviour
 				i = 0;
 				while (i < nb_count2) { 
 					//заполнения сетки
-					if (grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] == 0) {
+					if (array_nb_x2[i] + 1 < size_x && grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] == 0) {
 						grid_array[array_nb_x2[i] + 1, array_nb_y2[i]] = -1;
 						minus_one_x[minus_one_count] = array_nb_x2[i] + 1;
 						minus_one_y[minus_one_count] = array_nb_y2[i];
@@ -237,7 +237,7 @@ public class grid_creator_s : MonoBehaviour
 						nb_count += 1;
 						if (target_x == array_nb_x2[i] + 1 && target_y == array_nb_y2[i]) {revers_wave = 1;}
 					}
-					if (grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] == 0) {
+					if (array_nb_x2[i] > 0 && grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] == 0) {
 						grid_array[array_nb_x2[i] - 1, array_nb_y2[i]] = -1;
 						minus_one_x[minus_one_count] = array_nb_x2[i] - 1;
 						minus_one_y[minus_one_count] = array_nb_y2[i];
@@ -248,7 +248,7 @@ public class grid_creator_s : MonoBehaviour
 						nb_count += 1;
 						if (target_x == array_nb_x2[i] - 1 && target_y == array_nb_y2[i]) {revers_wave = 1;}
 					}
-					if (grid_array[array_nb_x2[i], array_nb_y2[i] + 1] == 0) {
+					if (array_nb_y2[i] + 1 < size_y && grid_array[array_nb_x2[i], array_nb_y2[i] + 1] == 0) {
 						grid_array[array_nb_x2[i], array_nb_y2[i] + 1] = -1;
 						minus_one_x[minus_one_count] = array_nb_x2[i];
 						minus_one_y[minus_one_count] = array_nb_y2[i] + 1;
@@ -259,7 +259,7 @@ public class grid_creator_s : MonoBehaviour
 						nb_count += 1;
 						if (target_x == array_nb_x2[i] && target_y == array_nb_y2[i] + 1) {revers_wave = 1;}
 					}
-					if (grid_array[array_nb_x2[i], array_nb_y2[i] - 1] == 0) {
+					if (array_nb_y2[i] > 0 && grid_array[array_nb_x2[i], array_nb_y2[i] - 1] == 0) {
 						grid_array[array_nb_x2[i], array_nb_y2[i] - 1] = -1;
 						minus_one_x[minus_one_count] = array_nb_x2[i];
 						minus_one_y[minus_one_count] = array_nb_y2[i] - 1;
@@ -307,12 +307,12 @@ public class grid_creator_s : MonoBehaviour
                  curr_x = next_x + 1;
                  curr_y = next_y;
               }
-              if (grid_array_free[(int)(next_x-1),(int)next_y] < wave_q&&grid_array_free[(int)(next_x-1),(int)next_y] != 0) {
+              if (next_x > 0 && grid_array_free[(int)(next_x-1),(int)next_y] < wave_q&&grid_array_free[(int)(next_x-1),(int)next_y] != 0) {
                  wave_q = grid_array_free[(int)(next_x-1),(int)next_y];
                  curr_x = next_x - 1;
                  curr_y = next_y;
               }
-              if (grid_array_free[(int)next_x,(int)(next_y-1)] < wave_q&&grid_array_free[(int)next_x,(int)(next_y-1)] != 0) {
+              if (next_y > 0 && grid_array_free[(int)next_x,(int)(next_y-1)] < wave_q&&grid_array_free[(int)next_x,(int)(next_y-1)] != 0) {
                  wave_q = grid_array_free[(int)next_x,(int)(next_y-1)];
                  curr_x = next_x;
                  curr_y = next_y - 1;
@@ -330,7 +330,7 @@ public class grid_creator_s : MonoBehaviour
                  curr_x = next_x;
                  curr_y = next_y + 1;
               }
-              if (grid_array_free[(int)(next_x),(int)(next_y-1)] < wave_q&&grid_array_free[(int)next_x,(int)(next_y-1)] != 0) {
+              if (next_y > 0 && grid_array_free[(int)(next_x),(int)(next_y-1)] < wave_q&&grid_array_free[(int)next_x,(int)(next_y-1)] != 0) {
                  wave_q = grid_array_free[(int)(next_x),(int)(next_y-1)];
                  curr_x = next_x;
                  curr_y = next_y - 1;
@@ -340,7 +340,7 @@ public class grid_creator_s : MonoBehaviour
                  curr_x = next_x + 1;
                  curr_y = next_y;
               }
-              if (grid_array_free[(int)(next_x-1),(int)next_y] < wave_q&&grid_array_free[(int)(next_x-1),(int)(next_y)] != 0) {
+              if (next_x > 0 && grid_array_free[(int)(next_x-1),(int)next_y] < wave_q&&grid_array_free[(int)(next_x-1),(int)(next_y)] != 0) {
                  wave_q = grid_array_free[(int)(next_x-1),(int)next_y];
                  curr_x = next_x - 1;
                  curr_y = next_y;

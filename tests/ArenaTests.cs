@@ -108,6 +108,14 @@ public class ArenaTests
 		Assert.Equal(Enumerable.Range(0, path.length).Select(k => path[k]), Enumerable.Range(0, again.length).Select(k => again[k]));
 		grid.release = false;
 		Assert.Equal(0, grid.get_path().length);
+
+		// On a grid whose edge cells are free the wave keeps inside the grid.
+		var open = DevGrid(arena);
+		open.release = true;
+		open.object_x = 0; open.object_y = 0; open.target_x = 3; open.target_y = 0;
+		path = open.get_path();
+		cells = Enumerable.Range(0, path.length).Select(k => (Vector2)path[k]).Select(v => ((int)(v.x + 4) / 2, (int)(v.y - 1.5f) / 2)).ToList();
+		Assert.Equal(((3, 0), (1, 0)), (cells[0], cells[^1]));
 	}
 
 	[Fact]
