@@ -117,10 +117,10 @@ public class grid_creator_s : MonoBehaviour
    //контроль, для публичного массива сохранений
    public int fill_count = 0;
    /// <summary>
-   /// Saved list of blocked cells with fill_count entries, holding up to 2000. setup_mode rewrites
-   /// it from grid_array and grid_init reads it back.
+   /// Saved list of blocked cells with fill_count entries, holding up to 10000, one for every cell
+   /// of a 99 by 99 grid. setup_mode rewrites it from grid_array and grid_init reads it back.
    /// </summary>
-   public Vector2[] convert_array = new Vector2[2000];
+   public Vector2[] convert_array = new Vector2[10000];
    //контроль ПпС-камеры
    public GameObject pps_camera;
    private GameObject my_pps_camera;

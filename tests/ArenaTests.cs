@@ -188,6 +188,13 @@ public class ArenaTests
 		Engine.Step();
 		Assert.Equal(99, grid.size_x);
 		Assert.Equal(99, Play.Count("grid_cell(Clone)"));
+		// More than 2000 blocked cells are all saved.
+		grid.size_y = 21;
+		for (int i = 0; i < 99; i++)
+			for (int j = 0; j < 21; j++)
+				grid.grid_array[i, j] = 1;
+		Engine.Step();
+		Assert.Equal(99 * 21, grid.fill_count);
 	}
 
 	[Fact]
