@@ -2,7 +2,7 @@
  * Runs one restore point: it emits a pulse effect every 20 ticks, refills the player while within
  * 4 units, and sinks away after its lifetime. In range, it shows a single shared restore_text and
  * adds health, the three gauged ammo types and stamina on separate tick counters; out of range, it
- * tells that text to hide.
+ * tells that text to hide unless the player is in range of another point.
  */
 using System;
 using UnityEngine;
@@ -121,7 +121,9 @@ public class restore_point_s : MonoBehaviour
 				this.gui_run_s.run = this.gui_run_s.run + 0.01f;
 			}
 		}
-		else if (GameObject.Find("restore_text(Clone)") != null)
+		// The shared text is hidden only while the player is out of range of every point.
+		else if (GameObject.Find("restore_text(Clone)") != null
+			&& Array.TrueForAll(UnityEngine.Object.FindObjectsOfType<restore_point_s>(), p => Vector3.Distance(p.transform.position, this.gg.transform.position) >= 4f))
 		{
 			GameObject.Find("restore_text(Clone)").SendMessage("hide");
 		}

@@ -303,7 +303,10 @@ public class ArenaTests
 		Engine.Step();
 		Assert.Equal(new[] { 51f, 1, 1, 1 }, new[] { gg.hp, gg.ammo[0], gg.ammo[1], gg.ammo[4] });
 		Assert.Equal(0.5f + 11 * (0.01f + 0.0005f), run.run, 4);
-		Engine.Run(1989);
+		// The point out of range leaves the shared text alone while the player stands at the other.
+		for (int k = 0; k < 60; k++, Engine.Step())
+			Assert.Equal("Restoring...", Play.RestoreText()?.text);
+		Engine.Run(1929);
 		Assert.Equal(100, gg.hp);
 		Assert.Equal(new[] { 181f, 30, 10 }, new[] { gg.ammo[0], gg.ammo[1], gg.ammo[4] });
 		Assert.Equal(0.1f, near.transform.position.y, 3);
