@@ -1342,6 +1342,8 @@ public class weapon_anim_s : MonoBehaviour
                     // Destroy takes effect at the end of the frame, so the orb's scale can still
                     // be read here.
                     my_shocker_bullet.transform.localScale = my_shocker_centr.transform.localScale;
+                    // A second physics step in the same frame must not see the orb again.
+                    my_shocker_centr = null;
                 }
 
             if (!(shocker_rot <= 0))

@@ -345,6 +345,14 @@ public class WeaponTests
 		Assert.True(bullet.transform.position.z > -1);
 		Engine.Run(600);
 		Assert.Equal(0, Play.Count("shocker_bullet(Clone)") + Play.Count("shocker_centr_distor(Clone)"));
+
+		// A release frame that runs two physics steps still fires one bullet.
+		Input.SetMouseButton(0, true);
+		Engine.Run(100);
+		Input.SetMouseButton(0, false);
+		Hand(arena).FixedUpdate();
+		Engine.Step();
+		Assert.Equal(1, Play.Count("shocker_bullet(Clone)"));
 	}
 
 	[Fact]
