@@ -1460,9 +1460,10 @@ public class weapon_anim_s : MonoBehaviour
             }
         }
 
-        // Called every tick, so the red light follows the charge: 200 × 0.01 gives an intensity of
-        // 2 at full charge.
-        flash_light(new Color(1, 0.3f, 0.3f, 1), 200 * spear_shake_intens);
+        // Called every tick while there is charge, so the red light follows it: 200 × 0.01 gives
+        // an intensity of 2 at full charge. Without charge the light fades out.
+        if (spear_shake_intens > 0)
+            flash_light(new Color(1, 0.3f, 0.3f, 1), 200 * spear_shake_intens);
         if (spear_ready == 2)
         {
             // After the throw the hand turns, and the mesh drifts toward z 0.7 and down toward y

@@ -404,6 +404,8 @@ public class WeaponTests
 		Assert.NotNull(GameObject.Find("spear_mesh"));
 		Engine.Run(20);
 		Assert.Equal(0, Play.Count("spear_exp(Clone)") + Play.Count("spear_distort(Clone)"));
+		// Back without charge, the spear's red light has faded out.
+		Assert.False(GameObject.Find("weapon_light").GetComponent<Light>().enabled);
 	}
 
 	// Job 26.
