@@ -506,6 +506,9 @@ public class weapon_anim_s : MonoBehaviour
                 if (current_weapon == 6)
                     spear_process();
             }
+            else
+                // The flame is off through the switch delay too, and while dead below.
+                firegun_flame.emit = false;
 
             weapon_light_process();
             if (current_weapon != 3 && !(firegun_light.intensity <= 0))
@@ -523,6 +526,7 @@ public class weapon_anim_s : MonoBehaviour
             // again.
             anim_rel = 0;
             ready_to_fire = 0;
+            firegun_flame.emit = false;
             basic_anim();
         }
     }
