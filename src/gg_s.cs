@@ -207,7 +207,9 @@ public class gg_s : MonoBehaviour
 		if(cam_rot_x < -20) cam_rot_x = -20;
 		if(cam_rot_x > 20) cam_rot_x = 20;
 		my_camera.transform.rotation = Quaternion.Euler(cam_rot_x * mouse_sens, cam_rot_y * mouse_sens, cam_rot_z);
-		rot_obj.transform.rotation = Quaternion.Euler(0, my_camera.transform.rotation.eulerAngles.y, 0);
+		// The yaw comes from the raw angle: past 90 degrees of pitch the camera's Euler angles
+		// read it turned by 180.
+		rot_obj.transform.rotation = Quaternion.Euler(0, cam_rot_y * mouse_sens, 0);
 		my_camera.transform.position = transform.position + new Vector3(0, 0.3f, 0);
 
 		quake_coord = Vector3.Lerp(quake_coord, Vector3.zero, 0.3f);

@@ -81,6 +81,9 @@ public class PlayerTests
 		Input.SetAxis("Mouse Y", -30);
 		Engine.Step();
 		Assert.Equal(new Vector3(60, 60, 0), camera.rotation.eulerAngles);
+		// Past 90 degrees of pitch the body still faces the way the view does.
+		Engine.Step();
+		Assert.Equal(60, arena.gg.GetComponent<gg_s>().rot_obj.transform.rotation.eulerAngles.y, 3);
 	}
 
 	[Fact]
