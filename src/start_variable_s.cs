@@ -36,7 +36,7 @@ public class start_variable_s : MonoBehaviour
 		Vector2 vector9;
 		this.scr_text[8] = vector9 = new Vector2(1600f, 900f);
 		Vector2 vector10;
-		this.scr_text[9] = vector10 = new Vector2(1900f, 1200f);
+		this.scr_text[9] = vector10 = new Vector2(1920f, 1200f);
 		// Runs once: after second_launch is written these defaults are not seeded again unless the
 		// preferences are deleted.
 		if (PlayerPrefs.GetString("second_launch") == string.Empty)

@@ -26,7 +26,7 @@ public class LaunchTests
 		PlayerPrefs.SetFloat("resolution", 1);
 		Launch();
 		Assert.Equal(0, PlayerPrefs.GetInt("music"));
-		Assert.Equal((1900, 1200, true), (Screen.width, Screen.height, Screen.fullScreen));
+		Assert.Equal((1920, 1200, true), (Screen.width, Screen.height, Screen.fullScreen));
 		PlayerPrefs.SetFloat("resolution", 0);
 		Launch();
 		Assert.Equal((800, 600), (Screen.width, Screen.height));
