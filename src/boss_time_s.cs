@@ -963,22 +963,22 @@ public class boss_time_s : MonoBehaviour
 		{
 			if ((screen_side == TextAnchor.LowerLeft || screen_side == TextAnchor.MiddleLeft))
 			{
-				first_offset.x = (-(offset.x + base_size.x));
+				first_offset.x = (-(offset.x + base_size.x) * abs_size);
 			}
 
 			if ((screen_side == TextAnchor.LowerRight || screen_side == TextAnchor.MiddleRight))
 			{
-				first_offset.x = (Mathf.Abs(offset.x) + base_size.x);
+				first_offset.x = ((Mathf.Abs(offset.x) + base_size.x) * abs_size);
 			}
 
 			if ((screen_side == TextAnchor.LowerCenter || screen_side == TextAnchor.MiddleCenter))
 			{
-				first_offset.y = (Screen.height + offset.y);
+				first_offset.y = (Screen.height + offset.y * abs_size);
 			}
 
 			if ((((screen_side == TextAnchor.UpperLeft || screen_side == TextAnchor.UpperCenter)) || screen_side == TextAnchor.UpperRight))
 			{
-				first_offset.y = (-(offset.y + base_size.y));
+				first_offset.y = (-(offset.y + base_size.y) * abs_size);
 				first_offset.y = (first_offset.y - (height * vertical_number));
 			}
 		}

@@ -541,11 +541,11 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		// included.
 		if (move_effect)
 			{
-				if (screen_side==TextAnchor.LowerLeft||screen_side==TextAnchor.MiddleLeft) first_offset.x=-(offset.x+base_width);
-				if (screen_side==TextAnchor.LowerRight||screen_side==TextAnchor.MiddleRight) first_offset.x=Mathf.Abs(offset.x)+base_width;
-				if (screen_side==TextAnchor.LowerCenter||screen_side==TextAnchor.MiddleCenter) first_offset.y=Screen.height+offset.y;
+				if (screen_side==TextAnchor.LowerLeft||screen_side==TextAnchor.MiddleLeft) first_offset.x=-(offset.x+base_width)*abs_size;
+				if (screen_side==TextAnchor.LowerRight||screen_side==TextAnchor.MiddleRight) first_offset.x=(Mathf.Abs(offset.x)+base_width)*abs_size;
+				if (screen_side==TextAnchor.LowerCenter||screen_side==TextAnchor.MiddleCenter) first_offset.y=Screen.height+offset.y*abs_size;
 				if (screen_side==TextAnchor.UpperCenter||screen_side==TextAnchor.UpperLeft||screen_side==TextAnchor.UpperRight)
-				{				first_offset.y=-(offset.y+base_height);
+				{				first_offset.y=-(offset.y+base_height)*abs_size;
 					first_offset.y-=height*vertical_number;
 					}
 			}

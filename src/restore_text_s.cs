@@ -896,25 +896,25 @@ public class restore_text_s : MonoBehaviour
 
         // The move effect starts the button off screen on its own side, then z_process_anim slides
         // it in. A left-anchored button with offset.x 20 and base_size.x 300 starts with
-        // first_offset.x -320. Top-anchored rows also start one button height higher for each
-        // vertical_number unit.
+        // first_offset.x -320 units, in pixels -320 × abs_size. Top-anchored rows also start one
+        // button height higher for each vertical_number unit.
         if (move_effect)
         {
             if (screen_side == TextAnchor.LowerLeft || screen_side == TextAnchor.MiddleLeft)
             {
-                first_offset.x = -(offset.x + base_size.x);
+                first_offset.x = -(offset.x + base_size.x) * abs_size;
             }
             if (screen_side == TextAnchor.LowerRight || screen_side == TextAnchor.MiddleRight)
             {
-                first_offset.x = Mathf.Abs(offset.x )+ base_size.x;
+                first_offset.x = (Mathf.Abs(offset.x) + base_size.x) * abs_size;
             }
             if (screen_side == TextAnchor.LowerCenter || screen_side == TextAnchor.MiddleCenter)
             {
-                first_offset.y = Screen.height + offset.y;
+                first_offset.y = Screen.height + offset.y * abs_size;
             }
             if (screen_side == TextAnchor.UpperCenter || screen_side == TextAnchor.UpperLeft || screen_side == TextAnchor.UpperRight)
             {
-                first_offset.y = -(offset.y + base_size.y);
+                first_offset.y = -(offset.y + base_size.y) * abs_size;
 
                 first_offset.y -= (height * (vertical_number));
             }
