@@ -18,7 +18,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     public pps_obj_s()
     {
         path_arr = new UnityScript.Lang.Array();
-        curr_arr = new UnityEngine.Vector2[2000];
+        curr_arr = new UnityEngine.Vector2[10000];
         last_x = -1;
         last_y = -1;
         update_interval = 100;
