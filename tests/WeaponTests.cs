@@ -24,7 +24,6 @@ public class WeaponTests
 		return most;
 	}
 
-	// Job 18.
 	[Fact]
 	public void KeysTwoThreeAndOneLowerTheHandSwapWeaponsOutOfSightAndRaiseIt()
 	{
@@ -101,7 +100,6 @@ public class WeaponTests
 		Assert.Equal(new[] { 6, 0, 0, 0, 0, 0, 0 }, Shown(arena));
 	}
 
-	// Job 19.
 	[Fact]
 	public void AMachineGunShotAtAnEnemySendsSetDamageOneWithBloodAndSpendsARound()
 	{
@@ -210,7 +208,6 @@ public class WeaponTests
 		}
 	}
 
-	// Job 20.
 	[Fact]
 	public void AnAcidBulletSendsSetDamageSixToTheEnemyItHits()
 	{
@@ -224,7 +221,6 @@ public class WeaponTests
 		Assert.Equal(0, Play.Count("acidgun_bullet(Clone)"));
 	}
 
-	// Job 21.
 	[Fact]
 	public void AFrozenizerShotReachesTheCamerasSetEff()
 	{
@@ -248,7 +244,6 @@ public class WeaponTests
 		Assert.Equal(0, Play.Count("frozen_part(Clone)") + Play.Count("frozen_flash(Clone)"));
 	}
 
-	// Job 22.
 	[Fact]
 	public void TheFireGunEmitsFlameAndItsFireTriggersLeaveSmokeWhereTheyTouchTheWall()
 	{
@@ -272,7 +267,6 @@ public class WeaponTests
 		Assert.Equal(0, Play.Count("fire_coll(Clone)") + Play.Count("fire_distort(Clone)") + Play.Count("fire_smoke(Clone)"));
 	}
 
-	// Job 23.
 	[Fact]
 	public void ABombBurstsAtStepHundredHittingEnemiesWithinFiveAndShakingTheCamera()
 	{
@@ -317,7 +311,6 @@ public class WeaponTests
 		Assert.True(enemy == null);
 	}
 
-	// Job 24.
 	[Fact]
 	public void AFullShockerChargeFiresTheBulletThatThrowsThePlayerBackAndStartsTheOverlays()
 	{
@@ -373,7 +366,6 @@ public class WeaponTests
 		Assert.Equal(0, Play.Count("flare1") + Play.Count("flare2"));
 	}
 
-	// Job 25.
 	[Fact]
 	public void TheSpearChargesIsThrownBurstsIntoItsExplosionAndComesBack()
 	{
@@ -408,7 +400,6 @@ public class WeaponTests
 		Assert.False(GameObject.Find("weapon_light").GetComponent<Light>().enabled);
 	}
 
-	// Job 26.
 	[Fact]
 	public void AnExplosionSpawnsItsPartsByGraphicLevelAndEverythingRemovesItself()
 	{
