@@ -758,8 +758,7 @@ public class boss_time_s : MonoBehaviour
 	{
 		string one_char = null;
 		string temp_char = null;
-		int k;
-		k = default(int);
+		int k = 0;
 		cycle = 0;
 		while (cycle < value.Length)
 		{

@@ -31,11 +31,10 @@ public class cell_s : UnityEngine.MonoBehaviour
     
     public virtual void Update()
     {
-        bool ok = true;
         // While auto_border is set, edge cells (index 0 or size − 1 on either axis) are set back
         // to blocked every frame, so clearing one by mouse lasts only until the next frame. If
         // clear_all is also set, it runs afterwards and wins, leaving the cell at 0.
-        if (this.grid_creator_s.auto_border == ok)
+        if (this.grid_creator_s.auto_border)
         {
             if ((((this.pos_x == this.grid_creator_s.size_x - 1) || (this.pos_x == 0)) || (this.pos_y == this.grid_creator_s.size_y - 1)) || (this.pos_y == 0))
             {
@@ -45,7 +44,7 @@ public class cell_s : UnityEngine.MonoBehaviour
             
         }
         
-        if (this.grid_creator_s.clear_all == ok)
+        if (this.grid_creator_s.clear_all)
         {
             this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 0;
             this.redraw_cell();
@@ -99,8 +98,7 @@ public class cell_s : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void OnTriggerStay(UnityEngine.Collider coll)
     {
-        bool ok = true;
-        if (this.grid_creator_s.fill_by_colliders == ok)
+        if (this.grid_creator_s.fill_by_colliders)
         {
             this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 1;
             this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 0, (float) 0, this.grid_creator_s.cell_alpha));

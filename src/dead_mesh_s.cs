@@ -37,12 +37,9 @@ public class dead_mesh_s : MonoBehaviour
         // about 100 steps later.
         if (rel > 200)
         {
-            float a = ((Component)this).transform.position.y - 0.01f;
-            Vector3 b = ((Component)this).transform.position;
-            float e;
-            b.y = e = a;
-            Vector3 f;
-            ((Component)this).transform.position = f = b;
+            Vector3 position = transform.position;
+            position.y -= 0.01f;
+            transform.position = position;
             if (!(((Component)this).transform.position.y >= -1))
                 Destroy(((Component)this).gameObject);
         }

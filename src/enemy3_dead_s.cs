@@ -17,10 +17,9 @@ public class enemy3_dead_s : MonoBehaviour
 	public virtual void  FixedUpdate (){
 		rel++;
 		if (rel > 300) {
-			var the_temp = ((Component)this).transform.position.y - 0.01f;
-			var the_position = ((Component)(this)).transform.position;
-			var the_one = the_position.y = the_temp;
-			var the_two = ((Component)(this)).transform.position = the_position;
+			var position = transform.position;
+			position.y -= 0.01f;
+			transform.position = position;
 			if (!(((Component)this).transform.position.y >= -1)) {
 				Destroy(((Component)this).gameObject);
 			}

@@ -30,12 +30,9 @@ public class for_gate_s : MonoBehaviour
 		{
 			if (!(this.my_gate.transform.position.y >= 11f))
 			{
-				float num = this.my_gate.transform.position.y + 0.2f;
 				Vector3 position = this.my_gate.transform.position;
-				float num2;
-				position.y = num2 = num;
-				Vector3 vector;
-				this.my_gate.transform.position = vector = position;
+				position.y += 0.2f;
+				this.my_gate.transform.position = position;
 			}
 			// Resetting close_gate restarts the wait: the gate only sinks after 10 ticks with no
 			// enemy contact, then drops 0.2 per tick toward its starting height.
@@ -44,12 +41,9 @@ public class for_gate_s : MonoBehaviour
 		}
 		if (this.close_gate == 10 && !(this.my_gate.transform.position.y <= this.start_y))
 		{
-			float num3 = this.my_gate.transform.position.y - 0.2f;
-			Vector3 position2 = this.my_gate.transform.position;
-			float num4;
-			position2.y = num4 = num3;
-			Vector3 vector2;
-			this.my_gate.transform.position = vector2 = position2;
+			Vector3 position = this.my_gate.transform.position;
+			position.y -= 0.2f;
+			this.my_gate.transform.position = position;
 		}
 		if (this.close_gate < 10)
 		{

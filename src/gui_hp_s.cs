@@ -704,8 +704,7 @@ public class gui_hp_s : MonoBehaviour
 	{
 		string tempString = null;
 		string tempString2 = null;
-		int loaded_cycle;
-		loaded_cycle = default(int);
+		int loaded_cycle = 0;
 		for (cycle = 0; cycle < value.Length; cycle++)
 		{
 			tempString2 = value.Substring(cycle, 1);

@@ -46,7 +46,6 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     
     public virtual void pps_init()
     {
-        bool init_stage = true;
         UnityEngine.GameObject[] all_pps = null;
         float dist = 0;
         float min_dist = 0;
@@ -90,7 +89,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
         min_dist_from_cell = (this.grid_creator_s.cell_size * this.min_dist_from_cell);
         // With randomly_start, each counter starts at a random value up to one below its interval,
         // so units created together refresh on different calls.
-        if (this.randomly_start == init_stage)
+        if (this.randomly_start)
         {
             coord_upd = ((int) (UnityEngine.Random.value * this.update_interval - 1));
             last_coord_rel = ((int) (UnityEngine.Random.value * this.last_coord_update - 1));
@@ -115,8 +114,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual UnityEngine.RaycastHit my_ray(UnityEngine.Vector3 start_pos, UnityEngine.Vector3 dir)
     {
-        bool ok = true;
-        if (this.debug_ray == ok)
+        if (this.debug_ray)
         {
             UnityEngine.Debug.DrawRay(start_pos, dir - start_pos, UnityEngine.Color.white);
             UnityEngine.Debug.DrawRay(start_pos, (dir - start_pos) * 0.1f, UnityEngine.Color.blue);
@@ -142,7 +140,6 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void move_to_target(UnityEngine.GameObject my_target, float moving_speed)
     {
-        bool ok = true;
         this.ray_rel++;
         // The raycast and the distance to the target refresh once every ray_interval calls.
         // Between refreshes, the cached ray_to_target and dist_to_target decide which branch runs
@@ -157,7 +154,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
         // With dynamical_update on, every 200 calls the path interval becomes the base interval
         // plus distance times cell_size. For example, base 100, distance 30 and cell_size 2 give
         // 160 calls, so distant units replan less often.
-        if (this.dynamical_update == ok)
+        if (this.dynamical_update)
         {
             this.dist_rel++;
             if (this.dist_rel == 200)

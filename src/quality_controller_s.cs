@@ -58,8 +58,8 @@ public class quality_controller_s : MonoBehaviour
 	public virtual void update_by_options()
 	{
 		// Values outside 1 to 4 match no branch and change nothing.
-		int @int = PlayerPrefs.GetInt("graphic_level");
-		if (@int == 4)
+		int level = PlayerPrefs.GetInt("graphic_level");
+		if (level == 4)
 		{
 			this.fog_emit.emit = true;
 			PlayerPrefs.SetInt("graphic_level", 4);
@@ -67,7 +67,7 @@ public class quality_controller_s : MonoBehaviour
 			this.graphic_level = 4;
 			this.update_graphic_level();
 		}
-		if (@int == 3)
+		if (level == 3)
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 3);
@@ -75,7 +75,7 @@ public class quality_controller_s : MonoBehaviour
 			this.graphic_level = 3;
 			this.update_graphic_level();
 		}
-		if (@int == 2)
+		if (level == 2)
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 2);
@@ -83,7 +83,7 @@ public class quality_controller_s : MonoBehaviour
 			this.graphic_level = 2;
 			this.update_graphic_level();
 		}
-		if (@int == 1)
+		if (level == 1)
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 1);

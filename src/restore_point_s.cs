@@ -132,12 +132,9 @@ public class restore_point_s : MonoBehaviour
 		// destroyed after 104 ticks.
 		if (this.rel2 > 2000)
 		{
-			float num = this.transform.position.y - 0.03f;
 			Vector3 position = this.transform.position;
-			float num2;
-			position.y = num2 = num;
-			Vector3 vector;
-			this.transform.position = vector = position;
+			position.y -= 0.03f;
+			this.transform.position = position;
 			if (!(this.transform.position.y >= -3f))
 			{
 				UnityEngine.Object.Destroy(this.gameObject);

@@ -17,26 +17,16 @@ public class start_variable_s : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		Vector2 vector;
-		this.scr_text[0] = vector = new Vector2(800f, 600f);
-		Vector2 vector2;
-		this.scr_text[1] = vector2 = new Vector2(1024f, 768f);
-		Vector2 vector3;
-		this.scr_text[2] = vector3 = new Vector2(1152f, 864f);
-		Vector2 vector4;
-		this.scr_text[3] = vector4 = new Vector2(1280f, 720f);
-		Vector2 vector5;
-		this.scr_text[4] = vector5 = new Vector2(1280f, 768f);
-		Vector2 vector6;
-		this.scr_text[5] = vector6 = new Vector2(1280f, 800f);
-		Vector2 vector7;
-		this.scr_text[6] = vector7 = new Vector2(1360f, 768f);
-		Vector2 vector8;
-		this.scr_text[7] = vector8 = new Vector2(1366f, 768f);
-		Vector2 vector9;
-		this.scr_text[8] = vector9 = new Vector2(1600f, 900f);
-		Vector2 vector10;
-		this.scr_text[9] = vector10 = new Vector2(1920f, 1200f);
+		this.scr_text[0] = new Vector2(800f, 600f);
+		this.scr_text[1] = new Vector2(1024f, 768f);
+		this.scr_text[2] = new Vector2(1152f, 864f);
+		this.scr_text[3] = new Vector2(1280f, 720f);
+		this.scr_text[4] = new Vector2(1280f, 768f);
+		this.scr_text[5] = new Vector2(1280f, 800f);
+		this.scr_text[6] = new Vector2(1360f, 768f);
+		this.scr_text[7] = new Vector2(1366f, 768f);
+		this.scr_text[8] = new Vector2(1600f, 900f);
+		this.scr_text[9] = new Vector2(1920f, 1200f);
 		// Runs once: after second_launch is written these defaults are not seeded again unless the
 		// preferences are deleted.
 		if (PlayerPrefs.GetString("second_launch") == string.Empty)
