@@ -30,7 +30,7 @@ public class acidgun_hole_s : MonoBehaviour {
 
 		i=0;
 		while(i<15){
-			acid_particle2_s=(Instantiate(acid_particle,transform.position,transform.rotation) as GameObject).GetComponent("acid_particle2_s") as acid_particle2_s;
+			acid_particle2_s=Instantiate(acid_particle,transform.position,transform.rotation).GetComponent("acid_particle2_s") as acid_particle2_s;
 			acid_particle2_s.my_camera=my_camera;
 			acid_particle2_s.transform.parent=transform;
 			i++;

@@ -39,9 +39,9 @@ public class bombgun_ico_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>() as gg_s;
-		this.width = (float)Screen.width * 0.12f;
-		this.height = (float)Screen.height * 0.2f;
+		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>();
+		this.width = Screen.width * 0.12f;
+		this.height = Screen.height * 0.2f;
 		this.width = this.height;
 		this.one_pix = this.width * 0.1f;
 		this.x = this.one_pix;
@@ -50,7 +50,7 @@ public class bombgun_ico_s : MonoBehaviour
 
 	public virtual void Update()
 	{
-		this.height = (float)Screen.height * 0.12f;
+		this.height = Screen.height * 0.12f;
 		this.width = this.height;
 		this.width = this.height;
 		this.one_pix = this.width * 0.1f;

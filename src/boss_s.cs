@@ -93,7 +93,7 @@ public class boss_s : MonoBehaviour
         my_anim["anim_attack1"].speed = 1.5f;
         my_anim.Play();
         my_grid = (grid_creator_s)GameObject.Find("grid_creator").GetComponent("grid_creator_s");
-        ((GameObject)target_obj).transform.parent = null;
+        target_obj.transform.parent = null;
         // Stored so set_damage can push the boss along the camera's forward direction.
         my_rigid = (Rigidbody)GetComponent(typeof(Rigidbody));
         my_camera = GameObject.Find("camera");
@@ -107,7 +107,7 @@ public class boss_s : MonoBehaviour
             rel++;
             if (mode == 1)
             {
-                if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) <= 3))
+                if (!(Vector3.Distance(transform.position, gg.transform.position) <= 3))
                 {
                     if (my_anim.IsPlaying("anim_attack1"))
                     {
@@ -136,8 +136,8 @@ public class boss_s : MonoBehaviour
                     // The boss turns 10% of the remaining angle toward gg each step, and pitch is
                     // zeroed so it only turns about the vertical axis.
                     curr_time = my_anim["anim_attack1"].time / my_anim["anim_attack1"].length % 1;
-                    ((Component)this).transform.rotation = Quaternion.Lerp(((Component)this).transform.rotation, Quaternion.LookRotation(gg.transform.position - ((Component)this).transform.position), 0.1f);
-                    ((Component)this).transform.rotation = Quaternion.Euler(0, ((Component)this).transform.rotation.eulerAngles.y, ((Component)this).transform.rotation.eulerAngles.z);
+                    transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(gg.transform.position - transform.position), 0.1f);
+                    transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
                 }
                 // rel also counts during mode 2 but is reset on return, so each mode 1 lasts 500
                 // steps.
@@ -156,13 +156,13 @@ public class boss_s : MonoBehaviour
                 if (mode2_rel == 1)
                 {
                     free_pos = my_grid.get_free_coord();
-                    ((GameObject)target_obj).transform.position = new Vector3(free_pos.x, 1, free_pos.y);
+                    target_obj.transform.position = new Vector3(free_pos.x, 1, free_pos.y);
                     pps.force_intervals();
                 }
                 // From the third mode-2 step on, the boss runs until it is within 5 units of
                 // target_obj, then stands, faces gg and plays attack 2.
                 if (mode2_rel > 2)
-                    if (!(Vector3.Distance(((Component)this).transform.position, target_obj.transform.position) <= 5))
+                    if (!(Vector3.Distance(transform.position, target_obj.transform.position) <= 5))
                     {
                         if (my_anim.IsPlaying("anim_attack1"))
                         {
@@ -178,8 +178,8 @@ public class boss_s : MonoBehaviour
                     }
                     else
                     {
-                        ((Component)this).transform.rotation = Quaternion.Lerp(((Component)this).transform.rotation, Quaternion.LookRotation(gg.transform.position - ((Component)this).transform.position), 0.1f);
-                        ((Component)this).transform.rotation = Quaternion.Euler(0, ((Component)this).transform.rotation.eulerAngles.y, ((Component)this).transform.rotation.eulerAngles.z);
+                        transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(gg.transform.position - transform.position), 0.1f);
+                        transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
                         curr_anim = "anim_attack2";
                         if (my_anim.IsPlaying("anim_attack2"))
                         {
@@ -190,10 +190,10 @@ public class boss_s : MonoBehaviour
                             if (!(curr_time <= 0.65f) && !(curr_time >= 0.8f) && bullet_rel > 30)
                             {
                                 bullet_rel = 0;
-                                a = (GameObject)Instantiate(bullet, ((Component)this).transform.position, transform.rotation);
+                                a = Instantiate(bullet, transform.position, transform.rotation);
                                 if (sound == 1)
                                 {
-                                    ((GameObject)Instantiate(snd_boss_bullet, ((Component)this).transform.position, transform.rotation)).transform.parent = a.transform;
+                                    Instantiate(snd_boss_bullet, transform.position, transform.rotation).transform.parent = a.transform;
                                 }
                             }
                         }
@@ -214,14 +214,14 @@ public class boss_s : MonoBehaviour
         {
             // Destroy takes effect at the end of the frame, so the position and rotation read by
             // the Instantiate below are still valid.
-            Destroy(((Component)this).gameObject);
+            Destroy(gameObject);
             GameObject.Find("boss_time").SendMessage("reset_time");
             GameObject.Find("gui").SendMessage("add_score", 5000);
-            Instantiate(boss_dead, ((Component)this).transform.position, transform.rotation);
+            Instantiate(boss_dead, transform.position, transform.rotation);
         }
         // Melee hit: 10 damage when within 5 units and attack 1 is between 50% and 60% of its
         // cycle, then a 20-step cooldown. It is checked in both modes.
-        if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) >= 5) && my_anim.IsPlaying("anim_attack1") && !(curr_time <= 0.5f) && !(curr_time >= 0.6f) && damage_rel == 0)
+        if (!(Vector3.Distance(transform.position, gg.transform.position) >= 5) && my_anim.IsPlaying("anim_attack1") && !(curr_time <= 0.5f) && !(curr_time >= 0.6f) && damage_rel == 0)
         {
             damage_rel = 20;
             gg_s.SendMessage("get_damage", 10);
@@ -235,7 +235,7 @@ public class boss_s : MonoBehaviour
             {
                 snd_rel = 30;
                 if (sound == 1)
-                    Instantiate(snd_enemy4, ((Component)this).transform.position, Quaternion.identity);
+                    Instantiate(snd_enemy4, transform.position, Quaternion.identity);
             }
         }
         if (damage_rel > 0)

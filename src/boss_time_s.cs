@@ -215,7 +215,7 @@ public class boss_time_s : MonoBehaviour
 	{
 		// Needs an object named gg with a gg_s component; FixedUpdate and nothing else reads its
 		// dead field.
-		gg_s = ((gg_s) (GameObject.Find("gg").GetComponent("gg_s")) );
+		gg_s = (gg_s)GameObject.Find("gg").GetComponent("gg_s");
 		z_init();
 	}
 	

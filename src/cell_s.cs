@@ -14,17 +14,17 @@ public class cell_s : UnityEngine.MonoBehaviour
     
     public virtual void Start()
     {
-        this.my_renderer = ((UnityEngine.Renderer) (this.plane.GetComponent(typeof(UnityEngine.Renderer))));
-        this.my_collider = ((UnityEngine.BoxCollider) (this.GetComponent(typeof(UnityEngine.BoxCollider))));
+        this.my_renderer = (UnityEngine.Renderer)this.plane.GetComponent(typeof(UnityEngine.Renderer));
+        this.my_collider = (UnityEngine.BoxCollider)this.GetComponent(typeof(UnityEngine.BoxCollider));
         // Start colours the cell with its own alpha; every later redraw uses the creator's
         // cell_alpha instead.
-        if (this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] == 1)
+        if (this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] == 1)
         {
-            this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 0, (float) 0, this.alpha));
+            this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 0, 0, this.alpha));
         }
         else
         {
-            this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 1, (float) 1, this.alpha));
+            this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 1, 1, this.alpha));
         }
         
     }
@@ -38,7 +38,7 @@ public class cell_s : UnityEngine.MonoBehaviour
         {
             if ((((this.pos_x == this.grid_creator_s.size_x - 1) || (this.pos_x == 0)) || (this.pos_y == this.grid_creator_s.size_y - 1)) || (this.pos_y == 0))
             {
-                this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 1;
+                this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] = 1;
                 this.redraw_cell();
             }
             
@@ -46,7 +46,7 @@ public class cell_s : UnityEngine.MonoBehaviour
         
         if (this.grid_creator_s.clear_all)
         {
-            this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 0;
+            this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] = 0;
             this.redraw_cell();
         }
         
@@ -62,17 +62,17 @@ public class cell_s : UnityEngine.MonoBehaviour
             {
                 this.one_redraw1 = 0;
                 this.one_redraw2 = 0;
-                this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 1;
-                this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 0, (float) 0, this.grid_creator_s.cell_alpha));
+                this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] = 1;
+                this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 0, 0, this.grid_creator_s.cell_alpha));
             }
             
             if (UnityEngine.Input.GetMouseButton(1))
             {
                 this.one_redraw1 = 0;
                 this.one_redraw2 = 0;
-                UnityEngine.MonoBehaviour.print(((object) (UnityEngine.Random.value)));
-                this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 0;
-                this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 1, (float) 1, this.grid_creator_s.cell_alpha));
+                UnityEngine.MonoBehaviour.print(UnityEngine.Random.value);
+                this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] = 0;
+                this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 1, 1, this.grid_creator_s.cell_alpha));
             }
             
         }
@@ -81,13 +81,13 @@ public class cell_s : UnityEngine.MonoBehaviour
     
     public virtual void redraw_cell()
     {
-        if (this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] == 1)
+        if (this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] == 1)
         {
-            this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 0, (float) 0, this.grid_creator_s.cell_alpha));
+            this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 0, 0, this.grid_creator_s.cell_alpha));
         }
         else
         {
-            this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 1, (float) 1, this.grid_creator_s.cell_alpha));
+            this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 1, 1, this.grid_creator_s.cell_alpha));
         }
         
     }
@@ -100,8 +100,8 @@ public class cell_s : UnityEngine.MonoBehaviour
     {
         if (this.grid_creator_s.fill_by_colliders)
         {
-            this.grid_creator_s.grid_array[((int) (this.pos_x)),((int) (this.pos_y))] = 1;
-            this.my_renderer.material.SetColor(((string) (@"_Color")), new UnityEngine.Color((float) 1, (float) 0, (float) 0, this.grid_creator_s.cell_alpha));
+            this.grid_creator_s.grid_array[(int)this.pos_x, (int)this.pos_y] = 1;
+            this.my_renderer.material.SetColor("_Color", new UnityEngine.Color(1, 0, 0, this.grid_creator_s.cell_alpha));
         }
         
     }

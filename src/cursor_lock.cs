@@ -34,7 +34,7 @@ public class cursor_lock : MonoBehaviour
 	public void Start()
 	{
 		font_size = 500;
-		gg_s = (( GameObject.Find("gg").GetComponent("gg_s")) as gg_s);
+		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 	}
 	
 	public void Update()
@@ -98,7 +98,7 @@ public class cursor_lock : MonoBehaviour
 		{
 			// Scales around the bottom centre by screen height over 500; on a 1000-pixel-high
 			// screen the text is doubled.
-			GUIUtility.ScaleAroundPivot(new Vector2((( float) Screen.height / font_size), (( float) Screen.height / font_size)), new Vector2(( float) (Screen.width / 2), ( float) Screen.height));
+			GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(Screen.width / 2, Screen.height));
 			if (c == true)
 			{
 				GUI.Label(new Rect(0, 0, Screen.width, Screen.height), "Press L to UNLOCK Cursor", font);

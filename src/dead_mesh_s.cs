@@ -18,7 +18,7 @@ public class dead_mesh_s : MonoBehaviour
 
     public virtual void Start()
     {
-        all_emit = ((Component)this).gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
+        all_emit = gameObject.GetComponentsInChildren(typeof(ParticleEmitter));
         this.weapon_anim_s = (weapon_anim_s)GameObject.Find("weapon_box").GetComponent("weapon_anim_s");
         graphic_level = this.weapon_anim_s.graphic_level;
         // The level is read once, so later changes do not affect remains that already exist.
@@ -40,8 +40,8 @@ public class dead_mesh_s : MonoBehaviour
             Vector3 position = transform.position;
             position.y -= 0.01f;
             transform.position = position;
-            if (!(((Component)this).transform.position.y >= -1))
-                Destroy(((Component)this).gameObject);
+            if (!(transform.position.y >= -1))
+                Destroy(gameObject);
         }
     }
 

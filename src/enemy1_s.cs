@@ -71,7 +71,7 @@ public class enemy1_s : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) <= 2))
+        if (!(Vector3.Distance(transform.position, gg.transform.position) <= 2))
         {
             if (my_anim.IsPlaying("anim_attack"))
             {
@@ -94,8 +94,8 @@ public class enemy1_s : MonoBehaviour
             // The enemy turns 10% of the remaining angle toward gg each step, with pitch zeroed so
             // it stays upright.
             curr_time = my_anim["anim_attack"].time / my_anim["anim_attack"].length % 1;
-            ((Component)this).transform.rotation = Quaternion.Lerp(((Component)this).transform.rotation, Quaternion.LookRotation(gg.transform.position - ((Component)this).transform.position), 0.1f);
-            ((Component)this).transform.rotation = Quaternion.Euler(0, ((Component)this).transform.rotation.eulerAngles.y, ((Component)this).transform.rotation.eulerAngles.z);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(gg.transform.position - transform.position), 0.1f);
+            transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
         }
         if (my_anim.IsPlaying("anim_attack"))
         {
@@ -106,12 +106,12 @@ public class enemy1_s : MonoBehaviour
             {
                 snd_rel = 55;
                 if (sound == 1)
-                    Instantiate(snd_enemy1, ((Component)this).transform.position, Quaternion.identity);
+                    Instantiate(snd_enemy1, transform.position, Quaternion.identity);
             }
         }
         // The hit reaches up to 3 units, farther than the 2-unit attack range, so a target backing
         // off slightly is still hit. It uses the 45–50% window and a 20-step cooldown.
-        if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) >= 3) && my_anim.IsPlaying("anim_attack") && !(curr_time <= 0.45f) && !(curr_time >= 0.5f) && damage_rel == 0)
+        if (!(Vector3.Distance(transform.position, gg.transform.position) >= 3) && my_anim.IsPlaying("anim_attack") && !(curr_time <= 0.45f) && !(curr_time >= 0.5f) && damage_rel == 0)
         {
             damage_rel = 20;
             gg_s.SendMessage("get_damage", 4);
@@ -133,12 +133,12 @@ public class enemy1_s : MonoBehaviour
         {
             // The blood effect is destroyed after 3 seconds; the death mesh and sound manage their
             // own lifetime.
-            Destroy(Instantiate(blood_exp, ((Component)this).transform.position + new Vector3(0, 1, 0), Quaternion.identity), 3);
-            Instantiate(death_mesh, ((Component)this).transform.position, transform.rotation);
+            Destroy(Instantiate(blood_exp, transform.position + new Vector3(0, 1, 0), Quaternion.identity), 3);
+            Instantiate(death_mesh, transform.position, transform.rotation);
             GameObject.Find("gui").SendMessage("add_score", 100);
             if (sound == 1)
-                Instantiate(sound_exp, ((Component)this).transform.position, Quaternion.identity);
-            Destroy(((Component)this).gameObject);
+                Instantiate(sound_exp, transform.position, Quaternion.identity);
+            Destroy(gameObject);
         }
         // Knockback of 700 along the camera's forward, applied on every hit.
         my_rigid.AddForce(my_camera.transform.forward * 700);

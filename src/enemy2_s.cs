@@ -70,7 +70,7 @@ public class enemy2_s : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) <= 1.5f))
+        if (!(Vector3.Distance(transform.position, gg.transform.position) <= 1.5f))
         {
             if (my_anim.IsPlaying("anim_attack"))
             {
@@ -91,8 +91,8 @@ public class enemy2_s : MonoBehaviour
             // The enemy turns 10% of the remaining angle toward gg each step, and pitch is zeroed
             // so it only turns about the vertical axis.
             curr_time = my_anim["anim_attack"].time / my_anim["anim_attack"].length % 1;
-            ((Component)this).transform.rotation = Quaternion.Lerp(((Component)this).transform.rotation, Quaternion.LookRotation(gg.transform.position - ((Component)this).transform.position), 0.1f);
-            ((Component)this).transform.rotation = Quaternion.Euler(0, ((Component)this).transform.rotation.eulerAngles.y, ((Component)this).transform.rotation.eulerAngles.z);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(gg.transform.position - transform.position), 0.1f);
+            transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
         }
         // Checks the chosen clip rather than the playing one, so the sound can start during the
         // crossfade. It uses the 10–15% window and a 60-step cooldown, and plays only if the sound
@@ -104,12 +104,12 @@ public class enemy2_s : MonoBehaviour
             {
                 snd_rel = 60;
                 if (sound == 1)
-                    Instantiate(snd_enemy2, ((Component)this).transform.position, Quaternion.identity);
+                    Instantiate(snd_enemy2, transform.position, Quaternion.identity);
             }
         }
         // Hits within 2 units while the clip is between 25% and 60% of its cycle. The 15-step
         // cooldown allows more than one hit per cycle when the cycle is long enough.
-        if (!(Vector3.Distance(((Component)this).transform.position, gg.transform.position) >= 2) && my_anim.IsPlaying("anim_attack") && !(curr_time <= 0.25f) && !(curr_time >= 0.6f) && damage_rel == 0)
+        if (!(Vector3.Distance(transform.position, gg.transform.position) >= 2) && my_anim.IsPlaying("anim_attack") && !(curr_time <= 0.25f) && !(curr_time >= 0.6f) && damage_rel == 0)
         {
             damage_rel = 15;
             gg_s.SendMessage("get_damage", 3);
@@ -127,12 +127,12 @@ public class enemy2_s : MonoBehaviour
         // The enemy dies only when hp goes below zero; 10 hp survives a single 10-point hit.
         if (hp < 0)
         {
-            Destroy(Instantiate(blood_exp, ((Component)this).transform.position + new Vector3(0, 1, 0), Quaternion.identity), 3);
-            Instantiate(death_mesh, ((Component)this).transform.position, transform.rotation);
+            Destroy(Instantiate(blood_exp, transform.position + new Vector3(0, 1, 0), Quaternion.identity), 3);
+            Instantiate(death_mesh, transform.position, transform.rotation);
             GameObject.Find("gui").SendMessage("add_score", 150);
             if (sound == 1)
-                Instantiate(sound_exp, ((Component)this).transform.position, Quaternion.identity);
-            Destroy(((Component)this).gameObject);
+                Instantiate(sound_exp, transform.position, Quaternion.identity);
+            Destroy(gameObject);
         }
         // Knockback of 700 along the camera's forward is applied on every hit, including the hit
         // that kills.

@@ -20,8 +20,8 @@ public class enemy3_dead_s : MonoBehaviour
 			var position = transform.position;
 			position.y -= 0.01f;
 			transform.position = position;
-			if (!(((Component)this).transform.position.y >= -1)) {
-				Destroy(((Component)this).gameObject);
+			if (!(transform.position.y >= -1)) {
+				Destroy(gameObject);
 			}
 		}
 	}

@@ -53,7 +53,7 @@ public class enemy_controller_s : MonoBehaviour
 	public virtual void Start()
 	{
 		this.create_points = GameObject.FindGameObjectsWithTag("create_point");
-		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>() as gg_s;
+		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>();
 	}
 
 	public virtual void FixedUpdate()
@@ -117,9 +117,9 @@ public class enemy_controller_s : MonoBehaviour
 		this.random_point = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value * this.create_points.Length) - 1f, 0f);
 		this.create_x = this.create_points[this.random_point].transform.position.x;
 		this.create_z = this.create_points[this.random_point].transform.position.z;
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.all_enemies[4], new Vector3(this.create_x, 1.65f, this.create_z), this.create_points[this.random_point].transform.rotation) as GameObject;
+		GameObject boss = UnityEngine.Object.Instantiate(this.all_enemies[4], new Vector3(this.create_x, 1.65f, this.create_z), this.create_points[this.random_point].transform.rotation);
 		// boss_hp starts at 0, so successive bosses receive 0, 20, 40 and so on as extra health.
-		gameObject.SendMessage("add_hp", this.boss_hp);
+		boss.SendMessage("add_hp", this.boss_hp);
 		this.boss_hp += 20;
 	}
 

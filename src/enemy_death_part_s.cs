@@ -41,16 +41,16 @@ public class enemy_death_part_s : MonoBehaviour
         // scaled by 7000 to 10000.
         my_rigid.AddForce((my_camera.transform.forward + new Vector3(side, 4, 0)) * (10000 * rand));
         gg_collider = GameObject.Find("gg_collider");
-        Physics.IgnoreCollision(((Component)this).gameObject.GetComponent<Collider>(), gg_collider.GetComponent<Collider>());
+        Physics.IgnoreCollision(gameObject.GetComponent<Collider>(), gg_collider.GetComponent<Collider>());
     }
 
     public virtual void FixedUpdate()
     {
         rel++;
         if (rel == 190)
-            ((Collider)((Component)this).gameObject.GetComponent(typeof(Collider))).isTrigger = true;
+            ((Collider)gameObject.GetComponent(typeof(Collider))).isTrigger = true;
         rot -= rot / 60;
-        ((Component)this).transform.Rotate(rot, rot, rot);
+        transform.Rotate(rot, rot, rot);
     }
 
     public virtual void Main()

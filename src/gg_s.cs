@@ -98,7 +98,7 @@ public class gg_s : MonoBehaviour
 			// spawn on step 100 only.
 			if(dead_rel == 100)
 			{
-				Destroy((GameObject)GameObject.Find("weapon_ico"));
+				Destroy(GameObject.Find("weapon_ico"));
 				Instantiate(end_gui, Vector3.zero, Quaternion.identity);
 			}
 			my_camera.transform.rotation = Quaternion.Lerp(my_camera.transform.rotation, Quaternion.Euler(-50, 0, 0), 0.03f);

@@ -243,7 +243,7 @@ public class gui_hp_s : MonoBehaviour
 	{
 		AudioListener.volume = 1;
 		// Needs a GameObject named gg carrying gg_s, whose hp and dead are read every frame.
-		this.gg_s = ((gg_s)(GameObject.Find("gg").GetComponent("gg_s")));
+		this.gg_s = (gg_s)GameObject.Find("gg").GetComponent("gg_s");
 		// Sets default geometry, which the first z_button_process run replaces when save_string is
 		// not empty.
 		z_init();
@@ -491,7 +491,7 @@ public class gui_hp_s : MonoBehaviour
 		}
 		// one_string comes first, then each extra text line followed by a newline.
 		textline = one_string;
-		for (cycle = 0; cycle < ((System.Array)(text)).Length; cycle++)
+		for (cycle = 0; cycle < text.Length; cycle++)
 		{
 			textline = RuntimeServices.op_Addition(textline, RuntimeServices.op_Addition(text[cycle], "\n"));
 		}

@@ -36,7 +36,7 @@ public class gui_run_s : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.gg_s = (gg_s)(GameObject.Find("gg").GetComponent("gg_s") as gg_s);
+		this.gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 	}
 	
 	public virtual void FixedUpdate()

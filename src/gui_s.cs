@@ -49,7 +49,7 @@ public class gui_s : MonoBehaviour
 	public virtual void Start()
 	{
 		recoil = 1F;
-		this.gg_s = (gg_s)(GameObject.Find("gg").GetComponent("gg_s") as gg_s);
+		this.gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 		pre_hp = this.gg_s.hp;
 	}
 	

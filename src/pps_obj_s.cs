@@ -54,10 +54,9 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
         // for all paths.
         all_pps = UnityEngine.GameObject.FindGameObjectsWithTag(@"tag_pps");
         i = 0;
-        while (i < UnityScript.Lang.Extensions.get_length(((System.Array) (all_pps))))
+        while (i < all_pps.Length)
         {
-            grid_creator_s tmp_grid_creator_s = null;
-            tmp_grid_creator_s = ((grid_creator_s) (all_pps[i].GetComponent(((string) (@"grid_creator_s"))) ));
+            grid_creator_s tmp_grid_creator_s = (grid_creator_s)all_pps[i].GetComponent("grid_creator_s");
             dist = UnityEngine.Vector3.Distance(tmp_grid_creator_s.centr, new UnityEngine.Vector3(this.transform.position.x, 0, this.transform.position.z));
             // Seeding min_dist just above the first distance means the first grid is always taken.
             // Later grids replace it only when strictly nearer, so ties keep the earlier object.
@@ -212,7 +211,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                     // requested.
                     if (((((this.transform.position.x < this.grid_pos_x) || (pos_x >= this.grid_size_x)) || (this.transform.position.z < this.grid_pos_y)) || (pos_y >= this.grid_size_y)) || (this.grid_creator_s.grid_array[pos_x,pos_y] == 1))
                     {
-                        UnityEngine.MonoBehaviour.print(((object) (((string) (@"Incorrect position for: ") + ((UnityEngine.MonoBehaviour) (this)).gameObject.name) )));
+                        UnityEngine.MonoBehaviour.print("Incorrect position for: " + this.gameObject.name);
                         this.last_x = -1;
                     }
                     
@@ -233,7 +232,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                         i = 0;
                         while (i < path_arr.length)
                         {
-                            ((UnityEngine.Vector2[]) (curr_arr))[i] = ((UnityEngine.Vector2) (((object) (((UnityScript.Lang.Array) (path_arr))[path_arr.length - 1 - i])) ));
+                            curr_arr[i] = (UnityEngine.Vector2)path_arr[path_arr.length - 1 - i];
                             count++;
                             i++;
                         }
@@ -256,15 +255,15 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                         // with min_dist_from_cell 1.4, a unit at (5.0, 3.2) and a waypoint at
                         // (5.5, 4.0) give 0.5 and 0.8, both below 1.4, so the next waypoint is
                         // taken. The last waypoint is never passed.
-                        dist_x = UnityEngine.Mathf.Abs(this.transform.position.x - ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element].x);
-                        dist_y = UnityEngine.Mathf.Abs(this.transform.position.z - ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element].y);
+                        dist_x = UnityEngine.Mathf.Abs(this.transform.position.x - curr_arr[this.curr_element].x);
+                        dist_y = UnityEngine.Mathf.Abs(this.transform.position.z - curr_arr[this.curr_element].y);
                         if (((!(dist_x >= this.min_dist_from_cell) && !(dist_y >= this.min_dist_from_cell)) && (this.curr_element < this.count - 1)))
                         {
                             this.curr_element++;
                         }
                         
-                        this.to_path_x = ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element].x;
-                        this.to_path_y = ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element].y;
+                        this.to_path_x = curr_arr[this.curr_element].x;
+                        this.to_path_y = curr_arr[this.curr_element].y;
                         // For a corner cut, a ray of length cell_size × forward_numb is cast
                         // toward the waypoint forward_numb steps ahead. If nothing blocks it,
                         // those waypoints are skipped, and f_p becomes 1 so this happens at most
@@ -272,7 +271,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                         // the current path, so a short path is never cut past its end.
                         if ((this.f_p == 0) && (this.curr_element + this.forward_numb < this.count))
                         {
-                            this.diag_ray = this.my_ray2(this.transform.position, new UnityEngine.Vector3(((UnityEngine.Vector2[]) (curr_arr))[this.curr_element + this.forward_numb].x, (float) 0, ((UnityEngine.Vector2[]) (curr_arr))[this.curr_element + this.forward_numb].y) - this.transform.position, this.cell_size * this.forward_numb);
+                            this.diag_ray = this.my_ray2(this.transform.position, new UnityEngine.Vector3(curr_arr[this.curr_element + this.forward_numb].x, 0, curr_arr[this.curr_element + this.forward_numb].y) - this.transform.position, this.cell_size * this.forward_numb);
                             if (this.diag_ray.collider == null)
                             {
                                 this.f_p = 1;

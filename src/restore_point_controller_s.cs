@@ -22,8 +22,8 @@ public class restore_point_controller_s : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.my_grid = GameObject.Find("grid_creator").GetComponent<grid_creator_s>() as grid_creator_s;
-		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>() as gg_s;
+		this.my_grid = GameObject.Find("grid_creator").GetComponent<grid_creator_s>();
+		this.gg_s = GameObject.Find("gg").GetComponent<gg_s>();
 	}
 
 	public virtual void FixedUpdate()

@@ -57,9 +57,9 @@ public class restore_point_s : MonoBehaviour
 	public virtual void Start()
 	{
 		this.gg = GameObject.Find("gg");
-		this.gg_s = this.gg.GetComponent<gg_s>() as gg_s;
+		this.gg_s = this.gg.GetComponent<gg_s>();
 		this.gui_run_s = (gui_run_s)GameObject.Find("gui").GetComponent("gui_run_s");
-		this.gui_s = GameObject.Find("gui").GetComponent<gui_s>() as gui_s;
+		this.gui_s = GameObject.Find("gui").GetComponent<gui_s>();
 	}
 
 	public virtual void FixedUpdate()

@@ -1,5 +1,5 @@
-// UnityScript.Lang stand-in: the dynamic array, the array-length extension and parseFloat that
-// the scripts call. Not the UnityScript runtime.
+// UnityScript.Lang stand-in: the dynamic array and parseFloat that the scripts call. Not the
+// UnityScript runtime.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -11,11 +11,6 @@ namespace UnityScript.Lang
 		public int length => items.Count;
 		public object this[int index] { get => items[index]; set => items[index] = value; }
 		public int Push(object value) { items.Add(value); return items.Count; }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array a) => a.Length;
 	}
 
 	public static class UnityBuiltins
