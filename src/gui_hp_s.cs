@@ -9,8 +9,6 @@
  */
 using System;
 using System.Globalization;
-using Boo.Lang.Runtime;
-using Boo.Lang.Runtime.DynamicDispatching;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -251,7 +249,7 @@ public class gui_hp_s : MonoBehaviour
 	
 	public virtual void a_press()
 	{
-		print(RuntimeServices.op_Addition("press ", ((UnityEngine.Object)(this.gameObject)).name));
+		print("press " + this.gameObject.name);
 	}
 	
 	public virtual void Update()
@@ -262,7 +260,7 @@ public class gui_hp_s : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		// Rounded to whole points, e.g. hp 57.6 shows "HP: 58".
-		one_string = RuntimeServices.op_Addition("HP: ", Mathf.Round(this.gg_s.hp).ToString());
+		one_string = "HP: " + Mathf.Round(this.gg_s.hp).ToString();
 		z_process_anim();
 	}
 	
@@ -493,7 +491,7 @@ public class gui_hp_s : MonoBehaviour
 		textline = one_string;
 		for (cycle = 0; cycle < text.Length; cycle++)
 		{
-			textline = RuntimeServices.op_Addition(textline, RuntimeServices.op_Addition(text[cycle], "\n"));
+			textline += text[cycle] + "\n";
 		}
 		// Runs once, on the first frame. The load comes before the effect switches so that they
 		// see the loaded flags; an effect that is off is set straight to its resting value.
@@ -523,33 +521,33 @@ public class gui_hp_s : MonoBehaviour
 		if (Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			save_string = string.Empty;
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.x.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(base_size.y.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.x.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(offset.y.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(screen_side, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.r.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.g.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.b.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_text.a.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(size_text, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_alignment, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.x.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(text_offset.y.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.r.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.g.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.b.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(color_shadow_text.a.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(rotate_effect, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(scale_effect, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(alpha_effect, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(move_effect, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(twitching_effect, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(start_by_offset, "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.x.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(mask_size.y.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.x.ToString(CultureInfo.InvariantCulture), "*"));
-			save_string = RuntimeServices.op_Addition(save_string, RuntimeServices.op_Addition(shadow_offset.y.ToString(CultureInfo.InvariantCulture), "*"));
+			save_string += base_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += base_size.y.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += offset.y.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += screen_side + "*";
+			save_string += color_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_text.a.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += size_text + "*";
+			save_string += text_alignment + "*";
+			save_string += text_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += text_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_shadow_text.r.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_shadow_text.g.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_shadow_text.b.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += color_shadow_text.a.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += rotate_effect + "*";
+			save_string += scale_effect + "*";
+			save_string += alpha_effect + "*";
+			save_string += move_effect + "*";
+			save_string += twitching_effect + "*";
+			save_string += start_by_offset + "*";
+			save_string += mask_size.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += mask_size.y.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += shadow_offset.x.ToString(CultureInfo.InvariantCulture) + "*";
+			save_string += shadow_offset.y.ToString(CultureInfo.InvariantCulture) + "*";
 			font_base.font = font;
 			font_base.alignment = text_alignment;
 			font_base.normal.textColor = color_text;
@@ -710,7 +708,7 @@ public class gui_hp_s : MonoBehaviour
 			tempString2 = value.Substring(cycle, 1);
 			if (tempString2 != "*")
 			{
-				tempString = RuntimeServices.op_Addition(tempString, tempString2);
+				tempString += tempString2;
 			}
 			else
 			{

@@ -5,7 +5,6 @@
  * preference to start or stop playback.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]

@@ -5,7 +5,6 @@
  * forwards the level to weapon_box.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -63,7 +62,7 @@ public class quality_controller_s : MonoBehaviour
 		{
 			this.fog_emit.emit = true;
 			PlayerPrefs.SetInt("graphic_level", 4);
-			print(RuntimeServices.op_Addition("Уровень графики: ", PlayerPrefs.GetInt("graphic_level")));
+			print("Уровень графики: " + PlayerPrefs.GetInt("graphic_level"));
 			this.graphic_level = 4;
 			this.update_graphic_level();
 		}
@@ -71,7 +70,7 @@ public class quality_controller_s : MonoBehaviour
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 3);
-			print(RuntimeServices.op_Addition("Уровень графики: ", PlayerPrefs.GetInt("graphic_level")));
+			print("Уровень графики: " + PlayerPrefs.GetInt("graphic_level"));
 			this.graphic_level = 3;
 			this.update_graphic_level();
 		}
@@ -79,7 +78,7 @@ public class quality_controller_s : MonoBehaviour
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 2);
-			print(RuntimeServices.op_Addition("Уровень графики: ", PlayerPrefs.GetInt("graphic_level")));
+			print("Уровень графики: " + PlayerPrefs.GetInt("graphic_level"));
 			this.graphic_level = 2;
 			this.update_graphic_level();
 		}
@@ -87,7 +86,7 @@ public class quality_controller_s : MonoBehaviour
 		{
 			this.fog_emit.emit = false;
 			PlayerPrefs.SetInt("graphic_level", 1);
-			print(RuntimeServices.op_Addition("Уровень графики: ", PlayerPrefs.GetInt("graphic_level")));
+			print("Уровень графики: " + PlayerPrefs.GetInt("graphic_level"));
 			this.graphic_level = 1;
 			this.update_graphic_level();
 		}

@@ -10,7 +10,6 @@
  */
 using System;
 using UnityEngine;
-using Boo.Lang;
 using UnityScript;
 using UnityScript.Lang;
 
