@@ -80,8 +80,4 @@ public class acidgun_ico_s : MonoBehaviour
 		GUI.DrawTexture(new Rect(this.x, this.y, this.width, this.height), this.image_on_up);
 		GUI.DrawTexture(new Rect(this.x, this.y, this.width, this.height), this.image_item);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

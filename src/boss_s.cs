@@ -265,8 +265,4 @@ public class boss_s : MonoBehaviour
         // Rereads the sound setting so a change applies without restarting.
         sound = PlayerPrefs.GetInt("sound");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -8,10 +8,6 @@
 [System.Serializable]
 public class cell_s : UnityEngine.MonoBehaviour
 {
-    public cell_s()
-    {
-    }
-    
     public virtual void Start()
     {
         this.my_renderer = (UnityEngine.Renderer)this.plane.GetComponent(typeof(UnityEngine.Renderer));

@@ -44,8 +44,4 @@ public class dead_mesh_s : MonoBehaviour
                 Destroy(gameObject);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

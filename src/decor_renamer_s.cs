@@ -29,8 +29,4 @@ public class decor_renamer_s : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -148,8 +148,4 @@ public class enemy1_s : MonoBehaviour
     {
         sound = PlayerPrefs.GetInt("sound");
     }
-
-    public virtual void Main()
-    {
-    }
 }

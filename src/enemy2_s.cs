@@ -143,8 +143,4 @@ public class enemy2_s : MonoBehaviour
     {
         sound = PlayerPrefs.GetInt("sound");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -31,7 +31,4 @@ public class enemy3_dead_s : MonoBehaviour
 	/// </summary>
 	public virtual void  set_damage ( int value  ){
 	}
-	
-	public virtual void  Main (){
-	}
 }

@@ -122,8 +122,4 @@ public class enemy_controller_s : MonoBehaviour
 		boss.SendMessage("add_hp", this.boss_hp);
 		this.boss_hp += 20;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -52,8 +52,4 @@ public class enemy_death_part_s : MonoBehaviour
         rot -= rot / 60;
         transform.Rotate(rot, rot, rot);
     }
-
-    public virtual void Main()
-    {
-    }
 }

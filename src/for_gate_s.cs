@@ -68,8 +68,4 @@ public class for_gate_s : MonoBehaviour
 			coll.transform.parent.gameObject.SendMessage("get_damage", 10);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

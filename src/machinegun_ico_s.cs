@@ -78,8 +78,4 @@ public class machinegun_ico_s : MonoBehaviour
 		GUI.DrawTexture(new Rect(this.x, this.y, this.width, this.height), this.image_on_up);
 		GUI.DrawTexture(new Rect(this.x, this.y, this.width, this.height), this.image_item);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

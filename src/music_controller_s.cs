@@ -92,8 +92,4 @@ public class music_controller_s : MonoBehaviour
 			this.music = 0;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

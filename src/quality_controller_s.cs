@@ -91,8 +91,4 @@ public class quality_controller_s : MonoBehaviour
 			this.update_graphic_level();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -21,8 +21,4 @@ public class render_depth_s : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

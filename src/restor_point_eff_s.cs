@@ -49,8 +49,4 @@ public class restor_point_eff_s : MonoBehaviour
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

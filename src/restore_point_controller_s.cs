@@ -40,8 +40,4 @@ public class restore_point_controller_s : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -141,8 +141,4 @@ public class restore_point_s : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

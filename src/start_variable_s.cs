@@ -67,8 +67,4 @@ public class start_variable_s : MonoBehaviour
 			print("memory_clear");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
