@@ -1,7 +1,7 @@
 /*
  * Keeps the cursor lock in step with play state and shows a lock hint label. Update toggles the
  * lock on a middle-click while Time.timeScale is 1, unlocks while paused or once gg_s.dead is 1,
- * and mirrors the state into c for OnGUI, which hides the label while paused.
+ * and mirrors the state into cursor_locked for OnGUI, which hides the label while paused.
  */
 using System;
 using UnityEngine;
@@ -19,7 +19,7 @@ public class cursor_lock : MonoBehaviour
 	
 	public GUIStyle font;
 	
-	private bool c;
+	private bool cursor_locked;
 	
 	private float font_size;
 	
@@ -43,7 +43,7 @@ public class cursor_lock : MonoBehaviour
 		if (gg_s.dead == 1)
 		{
 			Cursor.lockState = CursorLockMode.None;
-			c = false;
+			cursor_locked = false;
 		}
 		else
 		{
@@ -54,23 +54,23 @@ public class cursor_lock : MonoBehaviour
 				// change the label.
 				if (Cursor.lockState == CursorLockMode.Locked)
 				{
-					c = true;
+					cursor_locked = true;
 				}
 				else
 				{
-					c = false;
+					cursor_locked = false;
 				}
 
 				if (Input.GetMouseButtonDown(2))
 				{
 					if (Cursor.lockState == CursorLockMode.Locked)
 					{
-						c = false;
+						cursor_locked = false;
 						Cursor.lockState = CursorLockMode.None;
 					}
 					else
 					{
-						c = true;
+						cursor_locked = true;
 						Cursor.lockState = CursorLockMode.Locked;
 					}
 				}
@@ -99,7 +99,7 @@ public class cursor_lock : MonoBehaviour
 			// Scales around the bottom centre by screen height over 500; on a 1000-pixel-high
 			// screen the text is doubled.
 			GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(Screen.width / 2, Screen.height));
-			if (c == true)
+			if (cursor_locked == true)
 			{
 				GUI.Label(new Rect(0, 0, Screen.width, Screen.height), "Press L to UNLOCK Cursor", font);
 			}

@@ -10,7 +10,7 @@ public class fps_s : MonoBehaviour
 {
 	public GUIStyle fps_font;
 	
-	private int t;
+	private int frame_count;
 	
 	private float fps;
 	
@@ -28,12 +28,12 @@ public class fps_s : MonoBehaviour
 		curr_sec = Mathf.Round(Time.time);
 		if (sec == curr_sec)
 		{
-			t++;
+			frame_count++;
 		}
 		else
 		{
-			fps = t;
-			t = 1;
+			fps = frame_count;
+			frame_count = 1;
 		}
 
 		sec = curr_sec;

@@ -329,9 +329,9 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
             UnityEngine.Debug.DrawRay(start_pos, ((start_pos + dir) - start_pos).normalized * 0.1f, UnityEngine.Color.blue);
         }
         
-        UnityEngine.RaycastHit ray_to_target4 = new UnityEngine.RaycastHit();
-        UnityEngine.Physics.Raycast(start_pos, ((start_pos + dir) - start_pos).normalized, out ray_to_target4, dist);
-        return ray_to_target4;
+        UnityEngine.RaycastHit diag_hit = new UnityEngine.RaycastHit();
+        UnityEngine.Physics.Raycast(start_pos, ((start_pos + dir) - start_pos).normalized, out diag_hit, dist);
+        return diag_hit;
     }
     
     /// <summary>

@@ -534,11 +534,11 @@ public class weapon_anim_s : MonoBehaviour
     /// Turns the weapon light on with a colour and a starting intensity. weapon_light_process then
     /// applies and fades that intensity; for example, 1.5 lasts about 15 ticks.
     /// </summary>
-    public virtual void flash_light(Color value, float value2)
+    public virtual void flash_light(Color color, float intensity)
     {
         weapon_light.enabled = true;
-        weapon_light.color = value;
-        off_light = value2;
+        weapon_light.color = color;
+        off_light = intensity;
     }
 
     /// <summary>
