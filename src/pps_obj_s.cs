@@ -47,8 +47,8 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     public virtual void pps_init()
     {
         UnityEngine.GameObject[] all_pps = null;
-        float dist = 0;
-        float min_dist = 0;
+        float grid_dist = 0;
+        float min_grid_dist = 0;
         // Every object tagged tag_pps is expected to carry a grid_creator_s. The one whose centr
         // is nearest to this unit, measured with the unit's height set to 0, becomes the grid used
         // for all paths.
@@ -57,18 +57,18 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
         while (i < all_pps.Length)
         {
             grid_creator_s tmp_grid_creator_s = (grid_creator_s)all_pps[i].GetComponent("grid_creator_s");
-            dist = UnityEngine.Vector3.Distance(tmp_grid_creator_s.centr, new UnityEngine.Vector3(this.transform.position.x, 0, this.transform.position.z));
-            // Seeding min_dist just above the first distance means the first grid is always taken.
-            // Later grids replace it only when strictly nearer, so ties keep the earlier object.
-            // This local min_dist hides the field of the same name.
+            grid_dist = UnityEngine.Vector3.Distance(tmp_grid_creator_s.centr, new UnityEngine.Vector3(this.transform.position.x, 0, this.transform.position.z));
+            // Seeding min_grid_dist just above the first distance means the first grid is always
+            // taken. Later grids replace it only when strictly nearer, so ties keep the earlier
+            // object.
             if (i == 0)
             {
-                min_dist = dist + 1;
+                min_grid_dist = grid_dist + 1;
             }
             
-            if (!(dist >= min_dist))
+            if (!(grid_dist >= min_grid_dist))
             {
-                min_dist = dist;
+                min_grid_dist = grid_dist;
                 grid_creator_s = tmp_grid_creator_s;
             }
             

@@ -723,10 +723,10 @@ public class weapon_anim_s : MonoBehaviour
     {
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * dist, Color.white);
         Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * 0.1f, Color.blue);
-        RaycastHit shot_ray = default(RaycastHit);
+        RaycastHit ray_hit;
         // The direction expression reduces to dir, normalized.
-        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out shot_ray, dist, -513);
-        return shot_ray;
+        Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out ray_hit, dist, -513);
+        return ray_hit;
     }
 
     /// <summary>
