@@ -430,25 +430,21 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		if (loaded_string[4]=="UpperRight") screen_side=TextAnchor.UpperRight;
 		// textColor returns a Color struct, so each channel is copied out, changed and assigned
 		// back.
-		float r=float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
 		var font_normal_txcolor=font.normal.textColor;
-		font_normal_txcolor.r=r;
+		font_normal_txcolor.r=float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
 		font.normal.textColor = font_normal_txcolor;
 		
-		float g=float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
-		var font_normal_txcolor2=font.normal.textColor;
-		font_normal_txcolor2.g=g;
-		font.normal.textColor = font_normal_txcolor2;
+		font_normal_txcolor=font.normal.textColor;
+		font_normal_txcolor.g=float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
+		font.normal.textColor = font_normal_txcolor;
 		
-		float b=float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
-		var font_normal_txcolor3=font.normal.textColor;
-		font_normal_txcolor3.b=b;
-		font.normal.textColor = font_normal_txcolor3;
+		font_normal_txcolor=font.normal.textColor;
+		font_normal_txcolor.b=float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
+		font.normal.textColor = font_normal_txcolor;
 		
-		float a=float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
-		var font_normal_txcolor4=font.normal.textColor;
-		font_normal_txcolor4.a=a;
-		font.normal.textColor = font_normal_txcolor4;
+		font_normal_txcolor=font.normal.textColor;
+		font_normal_txcolor.a=float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
+		font.normal.textColor = font_normal_txcolor;
 		 
 		// fontSize is parsed as a float and then truncated to an int.
 		font.fontSize=(int)float.Parse(loaded_string[9], CultureInfo.InvariantCulture);
@@ -464,35 +460,29 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		if (loaded_string[10]=="UpperLeft") font.alignment=TextAnchor.UpperLeft;
 		if (loaded_string[10]=="UpperRight") font.alignment=TextAnchor.UpperRight;
 		
-		float x=float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
 		var font_offset=font.contentOffset;
-		font_offset.x=x;
+		font_offset.x=float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
 		font.contentOffset=font_offset;
 		
-		float y=float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
-		var font_offset2=font.contentOffset;
-		font_offset2.y=y;
-		font.contentOffset=font_offset2;
+		font_offset=font.contentOffset;
+		font_offset.y=float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
+		font.contentOffset=font_offset;
 		//shadow
-		float sr=float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
 		var shadow_normal_txcolor=font_shadow.normal.textColor;
-		shadow_normal_txcolor.r=sr;
+		shadow_normal_txcolor.r=float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		float sg=float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
-		var shadow_normal_txcolor2=font_shadow.normal.textColor;
-		shadow_normal_txcolor2.g=sg;
-		font_shadow.normal.textColor = shadow_normal_txcolor2;
+		shadow_normal_txcolor=font_shadow.normal.textColor;
+		shadow_normal_txcolor.g=float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
+		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		float sb=float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
-		var shadow_normal_txcolor3=font_shadow.normal.textColor;
-		shadow_normal_txcolor3.b=sb;
-		font_shadow.normal.textColor = shadow_normal_txcolor3;
+		shadow_normal_txcolor=font_shadow.normal.textColor;
+		shadow_normal_txcolor.b=float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
+		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		float sa=float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
-		var shadow_normal_txcolor4=font_shadow.normal.textColor;
-		shadow_normal_txcolor4.a=sa;
-		font_shadow.normal.textColor = shadow_normal_txcolor4;
+		shadow_normal_txcolor=font_shadow.normal.textColor;
+		shadow_normal_txcolor.a=float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
+		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
 		// All flags are cleared first, so any text other than True leaves an effect off.
 		rotate_effect=false;
@@ -522,15 +512,13 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		font_shadow.fontSize=font.fontSize;
 		font_shadow.font=font.font;
 		
-		float font_shadow_offset=font.contentOffset.x+2;
-		var font_shadow_offset2=font_shadow.contentOffset;
-		font_shadow_offset2.x=font_shadow_offset;
-		font_shadow.contentOffset=font_shadow_offset2;
+		var font_shadow_offset=font_shadow.contentOffset;
+		font_shadow_offset.x=font.contentOffset.x+2;
+		font_shadow.contentOffset=font_shadow_offset;
 		
-		float font_shadow_offset3=font.contentOffset.y+2;
-		var font_shadow_offset4=font_shadow.contentOffset;
-		font_shadow_offset4.y=font_shadow_offset3;
-		font_shadow.contentOffset=font_shadow_offset4;
+		font_shadow_offset=font_shadow.contentOffset;
+		font_shadow_offset.y=font.contentOffset.y+2;
+		font_shadow.contentOffset=font_shadow_offset;
 		
 		
 		
