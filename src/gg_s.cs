@@ -128,30 +128,30 @@ public class gg_s : MonoBehaviour
 			{
 				speed = walk_speed;
 			}
-			int jumping = 0;
+			int moving = 0;
 			if(Input.GetKey("w") || Input.GetKey(KeyCode.UpArrow))
 			{
 				move_dir = rot_obj.transform.forward * speed;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("s") || Input.GetKey(KeyCode.DownArrow))
 			{
 				move_dir = -rot_obj.transform.forward * speed;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("a")|| Input.GetKey(KeyCode.LeftArrow))
 			{
 				move_dir = -rot_obj.transform.right * speed;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("d") || Input.GetKey(KeyCode.RightArrow))
 			{
 				move_dir = rot_obj.transform.right * speed;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			// Diagonal checks come after single keys so they win. Forward plus right has length
 			// √2, and dividing by 1.5 gives about 0.94 × speed.
@@ -159,31 +159,31 @@ public class gg_s : MonoBehaviour
 			{
 				move_dir = (rot_obj.transform.forward + rot_obj.transform.right) * speed / 1.5f;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("w") && Input.GetKey("a") || Input.GetKey(KeyCode.UpArrow)&& Input.GetKey(KeyCode.LeftArrow))
 			{
 				move_dir = (rot_obj.transform.forward - rot_obj.transform.right) * speed / 1.5f;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("s") && Input.GetKey("d") || Input.GetKey(KeyCode.DownArrow)&& Input.GetKey(KeyCode.RightArrow))
 			{
 				move_dir = (-rot_obj.transform.forward + rot_obj.transform.right) * speed / 1.5f;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
 			if(Input.GetKey("s") && Input.GetKey("a") || Input.GetKey(KeyCode.DownArrow)&& Input.GetKey(KeyCode.LeftArrow))
 			{
 				move_dir = (-rot_obj.transform.forward - rot_obj.transform.right) * speed / 1.5f;
 				allow_anim_move = 1;
-				jumping = 1;
+				moving = 1;
 			}
-			// Stamina drains 0.002 per fixed step only while a movement key is held at sprint
-			// speed.
-			if(jumping == 1 && speed == run_speed && gui_run_s.run > 0)
+			// Stamina drains run_down, 0.002, per fixed step only while a movement key is held at
+			// sprint speed.
+			if(moving == 1 && speed == run_speed && gui_run_s.run > 0)
 			{
-				gui_run_s.run = gui_run_s.run - 0.002f;
+				gui_run_s.run = gui_run_s.run - run_down;
 			}
 		}
 		// shock_time counts fixed steps of ignored input, while knockback still applies.
