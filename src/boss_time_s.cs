@@ -598,14 +598,9 @@ public class boss_time_s : MonoBehaviour
 			font_base.contentOffset = text_offset;
 			font_shadow.fontSize = size_text;
 			font_shadow.font = font;
-			// contentOffset is a Vector2 property, so it is copied, edited and assigned back; the
-			// shadow lands at text_offset plus shadow_offset, for example 2 pixels right and down.
-			Vector2 shadow_content_offset = font_shadow.contentOffset;
-			shadow_content_offset.x = (text_offset.x + shadow_offset.x);
-			font_shadow.contentOffset = shadow_content_offset;
-			shadow_content_offset = font_shadow.contentOffset;
-			shadow_content_offset.y = (text_offset.y + shadow_offset.y);
-			font_shadow.contentOffset = shadow_content_offset;
+			// The shadow lands at text_offset plus shadow_offset, for example 2 pixels right and
+			// down.
+			font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
 			font_shadow.alignment = text_alignment;
 			font_shadow.normal.textColor = color_shadow_text;
 		}
@@ -833,7 +828,7 @@ public class boss_time_s : MonoBehaviour
 		color_text.b = float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
 		color_text.a = float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
 		// Parsed as a float and truncated, so "25.7" gives 25.
-		size_text = ((int) float.Parse(loaded_string[9], CultureInfo.InvariantCulture));
+		size_text = (int)float.Parse(loaded_string[9], CultureInfo.InvariantCulture);
 		if (loaded_string[10] == "MiddleCenter")
 		{
 			text_alignment = TextAnchor.MiddleCenter;
@@ -947,12 +942,7 @@ public class boss_time_s : MonoBehaviour
 		font_base.contentOffset = text_offset;
 		font_shadow.fontSize = size_text;
 		font_shadow.font = font;
-		Vector2 shadow_content_offset = font_shadow.contentOffset;
-		shadow_content_offset.x = (text_offset.x + shadow_offset.x);
-		font_shadow.contentOffset = shadow_content_offset;
-		shadow_content_offset = font_shadow.contentOffset;
-		shadow_content_offset.y = (text_offset.y + shadow_offset.y);
-		font_shadow.contentOffset = shadow_content_offset;
+		font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
 		font_shadow.alignment = text_alignment;
 		font_shadow.normal.textColor = color_shadow_text;
 		// Move effect start points: left anchors start off the left edge, right anchors off the
@@ -1025,7 +1015,7 @@ public class boss_time_s : MonoBehaviour
 			{
 				// font_size is a float, so this is real division: 1080 / 800 scales the text by
 				// 1.35.
-				GUIUtility.ScaleAroundPivot(new Vector2((Screen.height / font_size), (Screen.height / font_size)), new Vector2(coord_for_scale.x, coord_for_scale.y));
+				GUIUtility.ScaleAroundPivot(new Vector2((Screen.height / font_size), (Screen.height / font_size)), coord_for_scale);
 				// Shadow first, so the base label is painted over it.
 				GUI.Label(new Rect((x + first_offset.x), (y + first_offset.y), width, height), textline, font_shadow);
 				GUI.Label(new Rect((x + first_offset.x), (y + first_offset.y), width, height), textline, font_base);
@@ -1049,7 +1039,7 @@ public class boss_time_s : MonoBehaviour
 		base_size.y = height;
 		if (font == null)
 		{
-			font = ((Font) Resources.Load("arial_black"));
+			font = (Font)Resources.Load("arial_black");
 		}
 	}
 }

@@ -428,21 +428,18 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		if (loaded_string[4]=="UpperCenter") screen_side=TextAnchor.UpperCenter;
 		if (loaded_string[4]=="UpperLeft") screen_side=TextAnchor.UpperLeft;
 		if (loaded_string[4]=="UpperRight") screen_side=TextAnchor.UpperRight;
-		// textColor returns a Color struct, so each channel is copied out, changed and assigned
-		// back.
+		// textColor returns a Color struct, so a copy is changed one channel at a time and
+		// assigned back.
 		var font_normal_txcolor=font.normal.textColor;
 		font_normal_txcolor.r=float.Parse(loaded_string[5], CultureInfo.InvariantCulture);
 		font.normal.textColor = font_normal_txcolor;
 		
-		font_normal_txcolor=font.normal.textColor;
 		font_normal_txcolor.g=float.Parse(loaded_string[6], CultureInfo.InvariantCulture);
 		font.normal.textColor = font_normal_txcolor;
 		
-		font_normal_txcolor=font.normal.textColor;
 		font_normal_txcolor.b=float.Parse(loaded_string[7], CultureInfo.InvariantCulture);
 		font.normal.textColor = font_normal_txcolor;
 		
-		font_normal_txcolor=font.normal.textColor;
 		font_normal_txcolor.a=float.Parse(loaded_string[8], CultureInfo.InvariantCulture);
 		font.normal.textColor = font_normal_txcolor;
 		 
@@ -464,7 +461,6 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		font_offset.x=float.Parse(loaded_string[11], CultureInfo.InvariantCulture);
 		font.contentOffset=font_offset;
 		
-		font_offset=font.contentOffset;
 		font_offset.y=float.Parse(loaded_string[12], CultureInfo.InvariantCulture);
 		font.contentOffset=font_offset;
 		//shadow
@@ -472,15 +468,12 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		shadow_normal_txcolor.r=float.Parse(loaded_string[13], CultureInfo.InvariantCulture);
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		shadow_normal_txcolor=font_shadow.normal.textColor;
 		shadow_normal_txcolor.g=float.Parse(loaded_string[14], CultureInfo.InvariantCulture);
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		shadow_normal_txcolor=font_shadow.normal.textColor;
 		shadow_normal_txcolor.b=float.Parse(loaded_string[15], CultureInfo.InvariantCulture);
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
-		shadow_normal_txcolor=font_shadow.normal.textColor;
 		shadow_normal_txcolor.a=float.Parse(loaded_string[16], CultureInfo.InvariantCulture);
 		font_shadow.normal.textColor = shadow_normal_txcolor;
 		
@@ -512,13 +505,7 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 		font_shadow.fontSize=font.fontSize;
 		font_shadow.font=font.font;
 		
-		var font_shadow_offset=font_shadow.contentOffset;
-		font_shadow_offset.x=font.contentOffset.x+2;
-		font_shadow.contentOffset=font_shadow_offset;
-		
-		font_shadow_offset=font_shadow.contentOffset;
-		font_shadow_offset.y=font.contentOffset.y+2;
-		font_shadow.contentOffset=font_shadow_offset;
+		font_shadow.contentOffset=new Vector2(font.contentOffset.x+2,font.contentOffset.y+2);
 		
 		
 		

@@ -557,14 +557,7 @@ public class gui_hp_s : MonoBehaviour
 			font_shadow.font = font;
 			// The shadow sits at the main text offset plus shadow_offset, e.g. text_offset (0,0)
 			// and shadow_offset (2,2) put it 2 pixels right of and below the text.
-			float shadow_x = text_offset.x + shadow_offset.x;
-			Vector2 shadow_content_x = font_shadow.contentOffset;
-			shadow_content_x.x = shadow_x;
-			font_shadow.contentOffset = shadow_content_x;
-			float shadow_y = text_offset.y + shadow_offset.y;
-			Vector2 shadow_content_y = font_shadow.contentOffset;
-			shadow_content_y.y = shadow_y;
-			font_shadow.contentOffset = shadow_content_y;
+			font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
 			font_shadow.alignment = text_alignment;
 			font_shadow.normal.textColor = color_shadow_text;
 		}
@@ -859,14 +852,7 @@ public class gui_hp_s : MonoBehaviour
 		font_base.contentOffset = text_offset;
 		font_shadow.fontSize = size_text;
 		font_shadow.font = font;
-		float shadow_x = text_offset.x + shadow_offset.x;
-		Vector2 shadow_content_x = font_shadow.contentOffset;
-		shadow_content_x.x = shadow_x;
-		font_shadow.contentOffset = shadow_content_x;
-		float shadow_y = text_offset.y + shadow_offset.y;
-		Vector2 shadow_content_y = font_shadow.contentOffset;
-		shadow_content_y.y = shadow_y;
-		font_shadow.contentOffset = shadow_content_y;
+		font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
 		font_shadow.alignment = text_alignment;
 		font_shadow.normal.textColor = color_shadow_text;
 		// Starts the box displaced toward its side, so it slides in as z_process_anim shrinks
@@ -925,13 +911,13 @@ public class gui_hp_s : MonoBehaviour
 			if (button_image != null)
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(scale, scale), new Vector2(x + half_width, y + half_height));
-				GUI.DrawTexture(new Rect(x + first_offset.x, y + first_offset.y, width, height), (Texture)(button_image));
+				GUI.DrawTexture(new Rect(x + first_offset.x, y + first_offset.y, width, height), button_image);
 			}
 			if (textline != string.Empty)
 			{
 				// Screen.height / 800 equals abs_size, so size_text is in reference pixels: 25 on
 				// an 800-pixel screen is drawn at about 34 on a 1080-pixel one.
-				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(coord_for_scale.x, coord_for_scale.y));
+				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), coord_for_scale);
 				GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_shadow);
 				GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_base);
 			}
@@ -951,7 +937,7 @@ public class gui_hp_s : MonoBehaviour
 		// Falls back to arial_black from Resources when no font is assigned.
 		if (font == null)
 		{
-			font = ((Font)(Resources.Load("arial_black")));
+			font = (Font)Resources.Load("arial_black");
 		}
 	}
 }

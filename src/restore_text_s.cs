@@ -346,11 +346,10 @@ public class restore_text_s : MonoBehaviour
         x += width * horizontal_number;
 
         mouse_x = Input.mousePosition.x;//0 1280
-        mouse_y = Input.mousePosition.y;//1024 0
 
         // Input.mousePosition counts y from the bottom of the screen, while GUI rectangles count
         // from the top, so y is flipped to match x and y.
-        mouse_y = Screen.height - mouse_y;
+        mouse_y = Screen.height - Input.mousePosition.y;
 
         // Distance from the cursor to the button centre on each axis; the cursor is inside when
         // both distances are below the half-size scaled by mask_size.
@@ -561,10 +560,8 @@ public class restore_text_s : MonoBehaviour
             font_base.contentOffset = text_offset;
             font_shadow.fontSize = size_text;
             font_shadow.font = font;
-            // The shadow is offset from the text by shadow_offset; each of these two assignments
-            // replaces one component of contentOffset.
-            font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, font_shadow.contentOffset.y);
-            font_shadow.contentOffset = new Vector2(font_shadow.contentOffset.x, text_offset.y + shadow_offset.y);
+            // The shadow is offset from the text by shadow_offset.
+            font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
             font_shadow.alignment = text_alignment;
             font_shadow.normal.textColor = color_shadow_text;
         }
@@ -887,8 +884,7 @@ public class restore_text_s : MonoBehaviour
         font_base.contentOffset = text_offset;
         font_shadow.fontSize = size_text;
         font_shadow.font = font;
-        font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, font_shadow.contentOffset.y);
-        font_shadow.contentOffset = new Vector2(font_shadow.contentOffset.x, text_offset.y + shadow_offset.y);
+        font_shadow.contentOffset = new Vector2(text_offset.x + shadow_offset.x, text_offset.y + shadow_offset.y);
         font_shadow.alignment = text_alignment;
         font_shadow.normal.textColor = color_shadow_text;
 
@@ -974,7 +970,7 @@ public class restore_text_s : MonoBehaviour
             {
                 // The text scale is Screen.height / 500 around coord_for_scale. The shadow label
                 // is drawn first, so the base text covers it, and both share the button rectangle.
-                GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(coord_for_scale.x, coord_for_scale.y));
+                GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), coord_for_scale);
 
                 GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_shadow);
                 GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_base);
