@@ -125,7 +125,7 @@ public class boss_time_s : MonoBehaviour
 	/// Reference screen height for text scaling in OnGUI; on an 800-pixel-high screen the text is
 	/// drawn at size_text unscaled.
 	/// </summary>
-	private float font_size = 800;
+	private float ref_height = 800;
 	
 	/// <summary>
 	/// Fields split out of save_string; z_load_from_string reads indices 0 to 26.
@@ -140,9 +140,9 @@ public class boss_time_s : MonoBehaviour
 	/// </summary>
 	private float angle_eff = 1000;
 	
-	private float angle2;
+	private float twitch_phase;
 	
-	private float angle3;
+	private float twitch_angle;
 	
 	private float scale_eff = 2;
 	
@@ -727,18 +727,18 @@ public class boss_time_s : MonoBehaviour
 			// Keeps 14/15 each step, so the slide-in slows as it nears the resting position.
 			first_offset.x = (first_offset.x - (first_offset.x / 15));
 			first_offset.y = (first_offset.y - (first_offset.y / 15));
-			// Sways only while scale is exactly 1.05 (hovered, not pressed); angle3 swings between
-			// -2 and 2 degrees as angle2 grows 0.5 radians per step.
+			// Sways only while scale is exactly 1.05 (hovered, not pressed); twitch_angle swings
+			// between -2 and 2 degrees as twitch_phase grows 0.5 radians per step.
 			if (twitching_effect == true)
 			{
 				if (scale == 1.05f)
 				{
-					angle2 = (angle2 + 0.5f);
-					angle3 = (Mathf.Cos(angle2) * 2);
+					twitch_phase = (twitch_phase + 0.5f);
+					twitch_angle = (Mathf.Cos(twitch_phase) * 2);
 				}
 				else
 				{
-					angle3 = 0;
+					twitch_angle = 0;
 				}
 			}
 		}
@@ -751,22 +751,22 @@ public class boss_time_s : MonoBehaviour
 	/// </summary>
 	public virtual void z_load_from_string(string value)
 	{
-		string one_char = null;
-		string temp_char = null;
-		int k = 0;
+		string field_text = null;
+		string curr_char = null;
+		int field_index = 0;
 		cycle = 0;
 		while (cycle < value.Length)
 		{
-			temp_char = value.Substring(cycle, 1);
-			if (!(temp_char == "*"))
+			curr_char = value.Substring(cycle, 1);
+			if (!(curr_char == "*"))
 			{
-				one_char = (one_char + temp_char);
+				field_text = (field_text + curr_char);
 			}
 			else
 			{
-				loaded_string[k] = one_char;
-				one_char = string.Empty;
-				k++;
+				loaded_string[field_index] = field_text;
+				field_text = string.Empty;
+				field_index++;
 			}
 
 			cycle++;
@@ -990,9 +990,9 @@ public class boss_time_s : MonoBehaviour
 
 			// These rotations and scales build up in GUI.matrix for the rest of this call, so each
 			// one also affects everything drawn after it; all pivot on the rectangle's centre.
-			if (angle3 != 0)
+			if (twitch_angle != 0)
 			{
-				GUIUtility.RotateAroundPivot(angle3, new Vector2((x + half_width), (y + half_height)));
+				GUIUtility.RotateAroundPivot(twitch_angle, new Vector2((x + half_width), (y + half_height)));
 			}
 
 			if ((angle_eff > 0.1f))
@@ -1013,9 +1013,9 @@ public class boss_time_s : MonoBehaviour
 
 			if (textline != string.Empty)
 			{
-				// font_size is a float, so this is real division: 1080 / 800 scales the text by
+				// ref_height is a float, so this is real division: 1080 / 800 scales the text by
 				// 1.35.
-				GUIUtility.ScaleAroundPivot(new Vector2((Screen.height / font_size), (Screen.height / font_size)), coord_for_scale);
+				GUIUtility.ScaleAroundPivot(new Vector2((Screen.height / ref_height), (Screen.height / ref_height)), coord_for_scale);
 				// Shadow first, so the base label is painted over it.
 				GUI.Label(new Rect((x + first_offset.x), (y + first_offset.y), width, height), textline, font_shadow);
 				GUI.Label(new Rect((x + first_offset.x), (y + first_offset.y), width, height), textline, font_base);

@@ -88,7 +88,7 @@ public class button_s : MonoBehaviour
 	
 		string textline;
 		
-		float font_size=500;
+		float ref_height=500;
 		/// <summary>
 		/// These shift the button by whole heights or widths to stack rows; vertical_number also
 		/// delays the entry animation, and a non-zero value blocks editing.
@@ -118,8 +118,8 @@ public class button_s : MonoBehaviour
 	/// Entry rotation in degrees, which decays toward 0; it starts at 0 when rotate_effect is off.
 	/// </summary>
 	float angle_eff=1000;
-	float angle2;
-	float angle3;
+	float twitch_phase;
+	float twitch_angle;
 
 	/// <summary>
 	/// Entry scale factor, which shrinks from 2 toward 1; it starts at 1 when scale_effect is off.
@@ -144,7 +144,7 @@ public class button_s : MonoBehaviour
 	int draw;
 	
 	public button_s () {
-		scale=1;button =true;font_size=500;loaded_string=new string[30];angle_eff=1000;scale_eff=2;
+		scale=1;button =true;ref_height=500;loaded_string=new string[30];angle_eff=1000;scale_eff=2;
 	}
 
 	public virtual void Start ()
@@ -384,32 +384,32 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 				first_offset.x-=first_offset.x/15;
 				first_offset.y-=first_offset.y/15;
 
-	// Twitch only while hovered and not pressed: angle3 swings between -2 and 2 degrees as angle2
-	// steps 0.5 radians.
+	// Twitch only while hovered and not pressed: twitch_angle swings between -2 and 2 degrees as
+	// twitch_phase steps 0.5 radians.
 	if (twitching_effect)
 				if (scale==1.05f)
-					{angle2+=0.5f;
-					angle3=Mathf.Cos(angle2)*2;}
-					else angle3=0;
+					{twitch_phase+=0.5f;
+					twitch_angle=Mathf.Cos(twitch_phase)*2;}
+					else twitch_angle=0;
 				}
 	}
 
 	public virtual  void load_from_string (string value)
 	{
-	string strharakterristic=null;
-	string t=null;
-	int i=0;
+	string field_text=null;
+	string curr_char=null;
+	int field_index=0;
 		// Splits the text on '*' into loaded_string; any text after the last '*' is dropped, a
 		// missing field leaves null for float.Parse to throw on, and more than 30 fields overflow
 		// the array.
 		for (cycle=0;cycle<value.Length;cycle++)
 		{
-		t=value.Substring(cycle,1);
-			if (t!="*") strharakterristic+=t; else
+		curr_char=value.Substring(cycle,1);
+			if (curr_char!="*") field_text+=curr_char; else
 			{
-				loaded_string[i]=strharakterristic;
-				strharakterristic=string.Empty;
-				i+=1;
+				loaded_string[field_index]=field_text;
+				field_text=string.Empty;
+				field_index+=1;
 			}
 		}
 		// Sizes are rounded up to whole units, while offsets keep their fractions.
@@ -538,7 +538,7 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 			// Rotations and scales build up on GUI.matrix in this order: twitch, entry rotation,
 			// entry scale, hover scale and text scale; all pivot on the unshifted centre except
 			// the text scale.
-			if (angle3!=0) GUIUtility.RotateAroundPivot(angle3, new Vector2(x+half_width,y+half_height));
+			if (twitch_angle!=0) GUIUtility.RotateAroundPivot(twitch_angle, new Vector2(x+half_width,y+half_height));
 				
 				if (angle_eff>0.1f) GUIUtility.RotateAroundPivot(-angle_eff, new Vector2(x+half_width,y+half_height));
 				
@@ -556,7 +556,7 @@ if (scale_eff>1) scale_eff-=(scale_eff-0)/(30);
 						}
 				// Text scales by Screen.height/500, for example 1.6 at 800 pixels; the shadow is
 				// drawn first so the main text covers it.
-				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height/font_size,Screen.height/font_size), new Vector2(x+first_offset.x+half_width,y+first_offset.y+half_height));
+				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height/ref_height,Screen.height/ref_height), new Vector2(x+first_offset.x+half_width,y+first_offset.y+half_height));
 			GUI.Label(new Rect(x+first_offset.x,y+first_offset.y,width,height),textline,font_shadow);
 		GUI.Label(new Rect(x+first_offset.x,y+first_offset.y,width,height),textline,font);
 		}

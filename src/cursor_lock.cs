@@ -21,7 +21,7 @@ public class cursor_lock : MonoBehaviour
 	
 	private bool cursor_locked;
 	
-	private float font_size;
+	private float ref_height;
 	
 	private bool pause_time;
 	
@@ -33,7 +33,7 @@ public class cursor_lock : MonoBehaviour
 	
 	public void Start()
 	{
-		font_size = 500;
+		ref_height = 500;
 		gg_s = GameObject.Find("gg").GetComponent("gg_s") as gg_s;
 	}
 	
@@ -98,7 +98,7 @@ public class cursor_lock : MonoBehaviour
 		{
 			// Scales around the bottom centre by screen height over 500; on a 1000-pixel-high
 			// screen the text is doubled.
-			GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), new Vector2(Screen.width / 2, Screen.height));
+			GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / ref_height, Screen.height / ref_height), new Vector2(Screen.width / 2, Screen.height));
 			if (cursor_locked == true)
 			{
 				GUI.Label(new Rect(0, 0, Screen.width, Screen.height), "Press L to UNLOCK Cursor", font);

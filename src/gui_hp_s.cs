@@ -117,7 +117,7 @@ public class gui_hp_s : MonoBehaviour
 	
 	private string textline;
 	
-	private float font_size;
+	private float ref_height;
 	
 	/// <summary>
 	/// Fields split from save_string; z_load_from_string reads indices 0 to 26 of the 30 slots.
@@ -135,9 +135,9 @@ public class gui_hp_s : MonoBehaviour
 	/// </summary>
 	private float angle_eff;
 	
-	private float angle2;
+	private float twitch_phase;
 	
-	private float angle3;
+	private float twitch_angle;
 	
 	/// <summary>
 	/// Intro scale, decayed by z_process_anim toward 1.
@@ -217,8 +217,8 @@ public class gui_hp_s : MonoBehaviour
 	
 	/// <summary>
 	/// scale 1 means no hover enlargement; angle_eff 1000 and scale_eff 2 are the intro start
-	/// values, reset on the first frame when their effect is off; font_size 800 matches the
-	/// 800-pixel reference height.
+	/// values, reset on the first frame when their effect is off; ref_height 800 is the
+	/// 800-pixel reference height at which text is drawn unscaled.
 	/// </summary>
 	public gui_hp_s()
 	{
@@ -226,7 +226,7 @@ public class gui_hp_s : MonoBehaviour
 		screen_side = TextAnchor.MiddleCenter;
 		button = true;
 		mask_size = new Vector2(1, 1);
-		font_size = 800;
+		ref_height = 800;
 		loaded_string = new string[30];
 		angle_eff = 1000;
 		scale_eff = 2;
@@ -668,18 +668,18 @@ public class gui_hp_s : MonoBehaviour
 			}
 			first_offset.x = first_offset.x - first_offset.x / 15;
 			first_offset.y = first_offset.y - first_offset.y / 15;
-			// While the box is hovered but not pressed, angle3 swings as a cosine with an
+			// While the box is hovered but not pressed, twitch_angle swings as a cosine with an
 			// amplitude of 2 degrees; otherwise it is 0.
 			if (twitching_effect)
 			{
 				if (scale == 1.05F)
 				{
-					angle2 += 0.5F;
-					angle3 = Mathf.Cos(angle2) * 2;
+					twitch_phase += 0.5F;
+					twitch_angle = Mathf.Cos(twitch_phase) * 2;
 				}
 				else
 				{
-					angle3 = 0;
+					twitch_angle = 0;
 				}
 			}
 		}
@@ -693,21 +693,21 @@ public class gui_hp_s : MonoBehaviour
 	/// </summary>
 	public virtual void z_load_from_string(string value)
 	{
-		string tempString = null;
-		string tempString2 = null;
-		int loaded_cycle = 0;
+		string field_text = null;
+		string curr_char = null;
+		int field_index = 0;
 		for (cycle = 0; cycle < value.Length; cycle++)
 		{
-			tempString2 = value.Substring(cycle, 1);
-			if (tempString2 != "*")
+			curr_char = value.Substring(cycle, 1);
+			if (curr_char != "*")
 			{
-				tempString += tempString2;
+				field_text += curr_char;
 			}
 			else
 			{
-				loaded_string[loaded_cycle] = tempString;
-				tempString = string.Empty;
-				loaded_cycle++;
+				loaded_string[field_index] = field_text;
+				field_text = string.Empty;
+				field_index++;
 			}
 		}
 		base_size.x = Mathf.Ceil(UnityBuiltins.parseFloat(loaded_string[0]));
@@ -896,9 +896,9 @@ public class gui_hp_s : MonoBehaviour
 			{
 				GUI.color = new Color(1, 1, 1, alpha);
 			}
-			if (angle3 != 0)
+			if (twitch_angle != 0)
 			{
-				GUIUtility.RotateAroundPivot(angle3, new Vector2(x + half_width, y + half_height));
+				GUIUtility.RotateAroundPivot(twitch_angle, new Vector2(x + half_width, y + half_height));
 			}
 			if (!(angle_eff <= 0.1F))
 			{
@@ -917,7 +917,7 @@ public class gui_hp_s : MonoBehaviour
 			{
 				// Screen.height / 800 equals abs_size, so size_text is in reference pixels: 25 on
 				// an 800-pixel screen is drawn at about 34 on a 1080-pixel one.
-				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), coord_for_scale);
+				GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / ref_height, Screen.height / ref_height), coord_for_scale);
 				GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_shadow);
 				GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_base);
 			}

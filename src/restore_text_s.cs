@@ -88,7 +88,7 @@ public class restore_text_s : MonoBehaviour
     /// Divisor for text scaling in OnGUI: the scale is Screen.height / 500, so on a 1000-pixel-tall
     /// screen text is drawn at twice size_text.
     /// </summary>
-    float font_size=500;
+    float ref_height=500;
 
     /// <summary>
     /// Holds the fields split out of save_string; z_load_from_string reads entries 0 to 26.
@@ -100,8 +100,8 @@ public class restore_text_s : MonoBehaviour
     /// rotate_effect is off.
     /// </summary>
     float angle_eff = 1000;
-    float angle2;
-    float angle3;
+    float twitch_phase;
+    float twitch_angle;
     /// <summary>
     /// Intro scale, starting at 2 and decaying toward 1; it is set to 1 when scale_effect is off.
     /// </summary>
@@ -694,14 +694,14 @@ public class restore_text_s : MonoBehaviour
                
                 if (scale == 1.05f)
                 {
-                    // While the button is hovered, angle2 advances 0.5 radians per step, so angle3
-                    // swings between -2 and 2 degrees; otherwise the tilt is zero.
-                    angle2 += 0.5f;
-                    angle3 = Mathf.Cos(angle2) * 2;
+                    // While the button is hovered, twitch_phase advances 0.5 radians per step, so
+                    // twitch_angle swings between -2 and 2 degrees; otherwise the tilt is zero.
+                    twitch_phase += 0.5f;
+                    twitch_angle = Mathf.Cos(twitch_phase) * 2;
                 }
                 else
                 {
-                    angle3 = 0;
+                    twitch_angle = 0;
                 }
             }
 
@@ -715,25 +715,25 @@ public class restore_text_s : MonoBehaviour
     public virtual void z_load_from_string(string value)
     {
        
-        string my_str = null;
-        string one_str = null;
-        int load = 0;
+        string field_text = null;
+        string curr_char = null;
+        int field_index = 0;
 
         // The string is scanned one character at a time. Each '*' stores the characters collected
         // so far as the next field, so text after the last '*' is dropped.
         for (cycle = 0; cycle < value.Length; cycle++)
         {
-            one_str = value.Substring(cycle, 1);
+            curr_char = value.Substring(cycle, 1);
 
-            if (one_str != "*")
+            if (curr_char != "*")
             {
-                my_str += one_str;
+                field_text += curr_char;
             }
             else
             {
-                loaded_string[load] = my_str;
-                my_str = string.Empty;
-                load += 1;
+                loaded_string[field_index] = field_text;
+                field_text = string.Empty;
+                field_index += 1;
             }
 
         }
@@ -942,9 +942,9 @@ public class restore_text_s : MonoBehaviour
                 GUI.color = new Color(1, 1, 1, alpha);
             }
 
-            if (angle3 != 0)
+            if (twitch_angle != 0)
             {
-                GUIUtility.RotateAroundPivot(angle3, new Vector2(x + half_width, y + half_height));
+                GUIUtility.RotateAroundPivot(twitch_angle, new Vector2(x + half_width, y + half_height));
             }
             if (angle_eff > 0.1f)
             {
@@ -970,7 +970,7 @@ public class restore_text_s : MonoBehaviour
             {
                 // The text scale is Screen.height / 500 around coord_for_scale. The shadow label
                 // is drawn first, so the base text covers it, and both share the button rectangle.
-                GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / font_size, Screen.height / font_size), coord_for_scale);
+                GUIUtility.ScaleAroundPivot(new Vector2(Screen.height / ref_height, Screen.height / ref_height), coord_for_scale);
 
                 GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_shadow);
                 GUI.Label(new Rect(x + first_offset.x, y + first_offset.y, width, height), textline, font_base);
