@@ -52,7 +52,6 @@ public class bombgun_ico_s : MonoBehaviour
 	{
 		this.height = Screen.height * 0.12f;
 		this.width = this.height;
-		this.width = this.height;
 		this.one_pix = this.width * 0.1f;
 		this.x = this.one_pix;
 		this.y = this.one_pix;

@@ -18,9 +18,6 @@ public class boss_bullet_s : MonoBehaviour
 	public GameObject exp;
 	int rel;
 	
-	public boss_bullet_s () {
-	}
-
 	public virtual void Start ()
 	{
 				gg=GameObject.Find("gg");
@@ -54,7 +51,7 @@ public class boss_bullet_s : MonoBehaviour
 {
 		Debug.DrawRay(start_pos,(start_pos+dir-start_pos).normalized*dist, Color.white);
     	Debug.DrawRay(start_pos,(start_pos+dir-start_pos).normalized*0.1f, Color.blue);
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		// Skips layer 9; when nothing is hit, the returned hit has a null collider.
 		Physics.Raycast(start_pos,(start_pos+dir-start_pos).normalized, out hit, dist,~(1<<9));
 		return hit;

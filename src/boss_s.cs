@@ -147,7 +147,6 @@ public class boss_s : MonoBehaviour
                     mode = 2;
                 }
             }
-            GameObject my_bullet;
             if (mode == 2)
             {
                 mode2_rel++;
@@ -190,7 +189,7 @@ public class boss_s : MonoBehaviour
                             if (!(curr_time <= 0.65f) && !(curr_time >= 0.8f) && bullet_rel > 30)
                             {
                                 bullet_rel = 0;
-                                my_bullet = Instantiate(bullet, transform.position, transform.rotation);
+                                GameObject my_bullet = Instantiate(bullet, transform.position, transform.rotation);
                                 if (sound == 1)
                                 {
                                     Instantiate(snd_boss_bullet, transform.position, transform.rotation).transform.parent = my_bullet.transform;

@@ -65,7 +65,7 @@ public class enemy4_bullet_s : MonoBehaviour
 		Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * dist, Color.white);
 		Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * 0.1f, Color.blue);
 
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 
 		// The mask hits every layer except layer 11.
 		Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out hit, dist, ~(1 << 11));

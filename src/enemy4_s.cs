@@ -122,7 +122,7 @@ public class enemy4_s : MonoBehaviour
 		Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * dist, Color.white);
 		Debug.DrawRay(start_pos, (start_pos + dir - start_pos).normalized * 0.1f, Color.blue);
 
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 
 		Physics.Raycast(start_pos, (start_pos + dir - start_pos).normalized, out hit, dist, ~(1 << 10));
 		return hit;

@@ -585,15 +585,12 @@ public class grid_creator_s : MonoBehaviour
 	}
 	//рандом будет возвращать координаты свободной ячейки в грид, которая не является объектом, целью, или колайдером
 	public Vector2 get_free_coord () {
-		Vector2 free_cell_rand_coord;
-		int randomizer;
 		// Random.value lies between 0 and 1. With 10 free cells and a value of 0.55, ceil(5.5 - 1)
 		// picks index 5.
-		randomizer = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value*free_cell_count-1), 0);
+		int cell_index = (int)Mathf.Max(Mathf.Ceil(UnityEngine.Random.value*free_cell_count-1), 0);
 		// Returns the world x and z of that cell's centre, the same form as the points from
 		// get_path.
-		free_cell_rand_coord = new Vector2(transform.position.x + free_cell_array[randomizer].x*cell_size + cell_centr,transform.position.z + free_cell_array[randomizer].y*cell_size + cell_centr);
-		return free_cell_rand_coord;
+		return new Vector2(transform.position.x + free_cell_array[cell_index].x*cell_size + cell_centr,transform.position.z + free_cell_array[cell_index].y*cell_size + cell_centr);
   }
         
 	public void grid_init() {

@@ -68,7 +68,7 @@ public class gui_run_s : MonoBehaviour
 			// Scales horizontally by run around the screen centre, e.g. run 0.5 shows half the
 			// width.
 			GUIUtility.ScaleAroundPivot(new Vector2(run, 1), new Vector2(Screen.width / 2, y + height / 2));
-			GUI.DrawTexture(new Rect(x, y, width, height), (Texture)(this.image));
+			GUI.DrawTexture(new Rect(x, y, width, height), this.image);
 		}
 	}
 }

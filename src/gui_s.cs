@@ -93,10 +93,10 @@ public class gui_s : MonoBehaviour
 		GUIUtility.ScaleAroundPivot(new Vector2(recoil, recoil), new Vector2(centr_x, centr_y));
 		if (draw_cross == 1)
 		{
-			GUI.DrawTexture(new Rect(x, y, width, height), (Texture)(cross));
+			GUI.DrawTexture(new Rect(x, y, width, height), cross);
 		}
 		GUI.color = new Color(1, 1, 1, alpha);
-		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), (Texture)(blood_screen));
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), blood_screen);
 	}
 	
 	public virtual void add_recoil(float value)

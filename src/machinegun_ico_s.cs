@@ -53,7 +53,6 @@ public class machinegun_ico_s : MonoBehaviour
 		// The 20% height set in Start only holds until this first Update replaces it with 12%.
 		this.height = Screen.height * 0.12f;
 		this.width = this.height;
-		this.width = this.height;
 		this.one_pix = this.width * 0.1f;
 		this.x = this.one_pix;
 		this.y = this.one_pix;

@@ -19,7 +19,7 @@ public class quality_controller_s : MonoBehaviour
 	public virtual void Start()
 	{
 		this.graphic_level = PlayerPrefs.GetInt("graphic_level");
-		this.fog_emit = (ParticleEmitter)GameObject.Find("fog_effect").GetComponent<ParticleEmitter>();
+		this.fog_emit = GameObject.Find("fog_effect").GetComponent<ParticleEmitter>();
 		this.camera2 = GameObject.Find("camera2");
 		// Only level 4 keeps the fog; a missing preference reads as 0, which turns the fog off and
 		// selects quality index 4.
