@@ -29,7 +29,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
         min_dist = 0.7f;
         diagonal = true;
         forward_numb = 3;
-        f_p = 1;
+        corner_cut_done = 1;
         dist_rel = 198;
     }
     
@@ -107,27 +107,27 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Here dir is a point, not a direction, and the ray goes from start_pos toward it. The hit is
-    /// also kept in pps_ray. When nothing is hit its collider is null, which move_to_target reads
-    /// as a clear line of sight.
+    /// The ray goes from start_pos toward the point target_pos. The hit is also kept in pps_ray.
+    /// When nothing is hit its collider is null, which move_to_target reads as a clear line of
+    /// sight.
     /// </summary>
-    public virtual UnityEngine.RaycastHit my_ray(UnityEngine.Vector3 start_pos, UnityEngine.Vector3 dir)
+    public virtual UnityEngine.RaycastHit my_ray(UnityEngine.Vector3 start_pos, UnityEngine.Vector3 target_pos)
     {
         if (this.debug_ray)
         {
-            UnityEngine.Debug.DrawRay(start_pos, dir - start_pos, UnityEngine.Color.white);
-            UnityEngine.Debug.DrawRay(start_pos, (dir - start_pos) * 0.1f, UnityEngine.Color.blue);
+            UnityEngine.Debug.DrawRay(start_pos, target_pos - start_pos, UnityEngine.Color.white);
+            UnityEngine.Debug.DrawRay(start_pos, (target_pos - start_pos) * 0.1f, UnityEngine.Color.blue);
         }
         
         // When a layer is set, the ray stops at dist_to_target and skips that layer. Otherwise it
         // has unlimited length and uses the default layer mask.
         if (this.ignore_layer_number != 0)
         {
-            UnityEngine.Physics.Raycast(start_pos, dir - start_pos, out pps_ray, dist_to_target, ~(1 << this.ignore_layer_number));
+            UnityEngine.Physics.Raycast(start_pos, target_pos - start_pos, out pps_ray, dist_to_target, ~(1 << this.ignore_layer_number));
         }
         else
         {
-            UnityEngine.Physics.Raycast(start_pos, dir - start_pos, out pps_ray);
+            UnityEngine.Physics.Raycast(start_pos, target_pos - start_pos, out pps_ray);
         }
         
         return pps_ray;
@@ -198,10 +198,10 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                     this.coord_upd = 0;
                     this.pos_x = ((int) ((this.transform.position.x - this.grid_pos_x) / cell_size));
                     this.pos_y = ((int) ((this.transform.position.z - this.grid_pos_y) / cell_size));
-                    // f_p 0 re-enables one corner-cutting check for the new path.
+                    // corner_cut_done 0 re-enables one corner-cutting check for the new path.
                     if (this.diagonal)
                     {
-                        this.f_p = 0;
+                        this.corner_cut_done = 0;
                     }
                     
                     // The bounds tests come before the grid_array read, and || stops at the first
@@ -266,15 +266,16 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
                         this.to_path_y = curr_arr[this.curr_element].y;
                         // For a corner cut, a ray of length cell_size × forward_numb is cast
                         // toward the waypoint forward_numb steps ahead. If nothing blocks it,
-                        // those waypoints are skipped, and f_p becomes 1 so this happens at most
-                        // once per path refresh. The cut is taken only when that waypoint lies on
-                        // the current path, so a short path is never cut past its end.
-                        if ((this.f_p == 0) && (this.curr_element + this.forward_numb < this.count))
+                        // those waypoints are skipped, and corner_cut_done becomes 1 so this
+                        // happens at most once per path refresh. The cut is taken only when that
+                        // waypoint lies on the current path, so a short path is never cut past
+                        // its end.
+                        if ((this.corner_cut_done == 0) && (this.curr_element + this.forward_numb < this.count))
                         {
                             this.diag_ray = this.my_ray2(this.transform.position, new UnityEngine.Vector3(curr_arr[this.curr_element + this.forward_numb].x, 0, curr_arr[this.curr_element + this.forward_numb].y) - this.transform.position, this.cell_size * this.forward_numb);
                             if (this.diag_ray.collider == null)
                             {
-                                this.f_p = 1;
+                                this.corner_cut_done = 1;
                                 this.curr_element += this.forward_numb;
                             }
                             
@@ -318,19 +319,19 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     }
     
     /// <summary>
-    /// Unlike my_ray, dir here is an offset that is normalised and cast for at most dist on the
-    /// default layers. The hit is returned without touching pps_ray.
+    /// Unlike my_ray, dir here is an offset that is normalised and cast for at most max_dist on
+    /// the default layers. The hit is returned without touching pps_ray.
     /// </summary>
-    public virtual UnityEngine.RaycastHit my_ray2(UnityEngine.Vector3 start_pos, UnityEngine.Vector3 dir, float dist)
+    public virtual UnityEngine.RaycastHit my_ray2(UnityEngine.Vector3 start_pos, UnityEngine.Vector3 dir, float max_dist)
     {
         if (this.debug_ray)
         {
-            UnityEngine.Debug.DrawRay(start_pos, ((start_pos + dir) - start_pos).normalized * dist, UnityEngine.Color.white);
+            UnityEngine.Debug.DrawRay(start_pos, ((start_pos + dir) - start_pos).normalized * max_dist, UnityEngine.Color.white);
             UnityEngine.Debug.DrawRay(start_pos, ((start_pos + dir) - start_pos).normalized * 0.1f, UnityEngine.Color.blue);
         }
         
-        UnityEngine.RaycastHit diag_hit = new UnityEngine.RaycastHit();
-        UnityEngine.Physics.Raycast(start_pos, ((start_pos + dir) - start_pos).normalized, out diag_hit, dist);
+        UnityEngine.RaycastHit diag_hit;
+        UnityEngine.Physics.Raycast(start_pos, ((start_pos + dir) - start_pos).normalized, out diag_hit, max_dist);
         return diag_hit;
     }
     
@@ -441,7 +442,7 @@ public class pps_obj_s : UnityEngine.MonoBehaviour
     /// <summary>
     /// 0 allows one corner cut; 1 blocks further cuts until the next path refresh with diagonal on.
     /// </summary>
-    private int f_p;
+    private int corner_cut_done;
     
     private int dist_rel;
     

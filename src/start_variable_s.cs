@@ -11,22 +11,22 @@ using UnityScript.Lang;
 [Serializable]
 public class start_variable_s : MonoBehaviour
 {
-	private Vector2[] scr_text = new Vector2[10];
+	private Vector2[] resolutions = new Vector2[10];
 
 	private float curr_res;
 
 	public virtual void Awake()
 	{
-		this.scr_text[0] = new Vector2(800f, 600f);
-		this.scr_text[1] = new Vector2(1024f, 768f);
-		this.scr_text[2] = new Vector2(1152f, 864f);
-		this.scr_text[3] = new Vector2(1280f, 720f);
-		this.scr_text[4] = new Vector2(1280f, 768f);
-		this.scr_text[5] = new Vector2(1280f, 800f);
-		this.scr_text[6] = new Vector2(1360f, 768f);
-		this.scr_text[7] = new Vector2(1366f, 768f);
-		this.scr_text[8] = new Vector2(1600f, 900f);
-		this.scr_text[9] = new Vector2(1920f, 1200f);
+		this.resolutions[0] = new Vector2(800f, 600f);
+		this.resolutions[1] = new Vector2(1024f, 768f);
+		this.resolutions[2] = new Vector2(1152f, 864f);
+		this.resolutions[3] = new Vector2(1280f, 720f);
+		this.resolutions[4] = new Vector2(1280f, 768f);
+		this.resolutions[5] = new Vector2(1280f, 800f);
+		this.resolutions[6] = new Vector2(1360f, 768f);
+		this.resolutions[7] = new Vector2(1366f, 768f);
+		this.resolutions[8] = new Vector2(1600f, 900f);
+		this.resolutions[9] = new Vector2(1920f, 1200f);
 		// Runs once: after second_launch is written these defaults are not seeded again unless the
 		// preferences are deleted.
 		if (PlayerPrefs.GetString("second_launch") == string.Empty)
@@ -46,7 +46,7 @@ public class start_variable_s : MonoBehaviour
 		this.curr_res = Mathf.Ceil(this.curr_res * 9f);
 		if (PlayerPrefs.GetInt("screen") == 1)
 		{
-			Screen.SetResolution((int)Mathf.Ceil(this.scr_text[(int)this.curr_res].x), (int)Mathf.Ceil(this.scr_text[(int)this.curr_res].y), true);
+			Screen.SetResolution((int)Mathf.Ceil(this.resolutions[(int)this.curr_res].x), (int)Mathf.Ceil(this.resolutions[(int)this.curr_res].y), true);
 		}
 		else
 		{
