@@ -737,10 +737,9 @@ public class weapon_anim_s : MonoBehaviour
     /// </summary>
     public virtual Vector3 get_bullet_pos()
     {
-        Vector3 bullet_pos = new Vector3();
         float spread_angle = UnityEngine.Random.value * 360;
         float spread_dist = (shot_ray.distance / 5) * UnityEngine.Random.value;
-        bullet_pos = my_camera.transform.position;
+        Vector3 bullet_pos = my_camera.transform.position;
         bullet_pos += spread_dist * (transform.right * Mathf.Cos(spread_angle) * (gui_s.recoil - 1));
         bullet_pos += spread_dist * (transform.up * Mathf.Sin(spread_angle) * (gui_s.recoil - 1));
         return bullet_pos;
@@ -1197,8 +1196,7 @@ public class weapon_anim_s : MonoBehaviour
         Vector3 firegun_pos = weapons_mesh[3].transform.localPosition;
         firegun_pos.z = firegun_pos.z - (firegun_pos.z - firegun_z) / 5;
         weapons_mesh[3].transform.localPosition = firegun_pos;
-        float firegun_pos_z = weapons_mesh[3].transform.localPosition.z;
-        weapons_mesh[3].transform.localPosition = new Vector3(-0.07f, -0.15f, firegun_pos_z);
+        weapons_mesh[3].transform.localPosition = new Vector3(-0.07f, -0.15f, weapons_mesh[3].transform.localPosition.z);
         firegun_pos = weapons_mesh[3].transform.localPosition;
         firegun_pos.x = firegun_pos.x + Mathf.Cos(firegun_angle) * 0.005f;
         weapons_mesh[3].transform.localPosition = firegun_pos;
